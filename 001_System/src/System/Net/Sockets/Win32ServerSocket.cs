@@ -1,0 +1,380 @@
+namespace System.Net.Sockets
+{
+    using System;
+    using System.Collections;
+    using System.Runtime.InteropServices;
+    using System.Threading;
+
+    /// <summary>
+    /// Listening TCP socket built on raw Winsock calls. It accepts clients into Clients, and
+    /// client-only operations throw SocketNotSupported.
+    /// </summary>
+    [ComVisible(false)]
+    internal class Win32ServerSocket : IWin32Socket
+    {
+        private Int32 m_receiveBufferLenght;
+        private Int32 m_sendBufferLenght;
+        private Int32 m_port;
+        private Int32 m_maxConnection;
+        private Int32 m_hListenEvent;
+
+
+        internal Win32ServerSocket(Win32Socket owner)
+        {
+            this.m_owner = owner;
+        }
+
+        public override Boolean AutoConnection
+        {
+            get
+            {
+                throw new SocketException(Convert.ToInt32(SocketError.SocketNotSupported));
+            }
+            set
+            {
+                throw new SocketException(Convert.ToInt32(SocketError.SocketNotSupported));
+            }
+        }
+
+        public override Win32SocketState State
+        {
+            get { return this.m_State; }
+        }
+
+        public override Boolean Listen(Int32 port, Int32 maxConnection)
+        {
+            if (m_State == Win32SocketState.Listening)
+            {
+                this.m_owner.WIN32_Error(this, SocketError.AddressAlreadyInUse);
+                return false;
+            }
+
+            Boolean m_result = false;
+
+            this.m_maxConnection = maxConnection;
+            this.m_port = port;
+            this.m_localIp = new IPEndPoint(IPAddress.Any, port);
+
+            NativeCode.WSASetLastError(0);
+
+            #region CREATE SOCKET
+
+            // A handle that already exists means the socket was created before, so Listen is
+            // refused.
+            if (m_socketHandle > 0)
+            {
+                return false;
+            }
+
+            // Arguments are 2, 1 and 6 (AF_INET, SOCK_STREAM, IPPROTO_TCP), giving an IPv4 TCP
+            // socket.
+            if ((m_socketHandle = NativeCode.socket(2, 1, 6)) <= 0)
+            {
+                this.m_owner.WIN32_StateChanged(this, Win32SocketState.NotCreated, ref m_result);
+                return false;
+            }
+
+            this.m_owner.WIN32_StateChanged(this, Win32SocketState.BindingSocket, ref m_result);
+
+            #endregion CREATE SOCKET
+
+            if ((this.m_hListenEvent = NativeCode.WSACreateEvent()) == 0)
+            {
+                this.Disconnect();
+                return false;
+            }
+
+            // Mask 8 is FD_ACCEPT: the event is signalled only for incoming connections.
+            // WSAEventSelect also puts the socket in non-blocking mode.
+            Int32 retval = NativeCode.WSAEventSelect(this.m_socketHandle, this.m_hListenEvent, 8);
+
+            if (retval == -1)
+            {
+                this.Disconnect();
+                return false;
+            }
+
+            #region BINDING SOCKET
+
+            SocketAddress localIp = this.m_localIp.Serialize();
+            Byte[] ibuffer = new Byte[localIp.Size];
+
+            for (int i = 0; i < localIp.Size; i++)
+            {
+                ibuffer[i] = localIp[i];
+            }
+
+            retval = NativeCode.bind(m_socketHandle, ibuffer, ibuffer.Length);
+
+            if (retval == -1)
+            {
+                this.Disconnect();
+                return false;
+            }
+
+            // getsockname reads back the address that was actually bound, so port 0 resolves to
+            // the port the system assigned.
+            retval = ibuffer.Length;
+            Int32 errorCode = NativeCode.getsockname(m_socketHandle, ibuffer, ref retval);
+
+            if (errorCode != 0)
+            {
+                this.Disconnect();
+                return false;
+            }
+
+            for (int i = 0; i < localIp.Size; i++)
+            {
+                localIp[i] = ibuffer[i];
+            }
+
+            this.m_localIp = this.m_localIp.Create(localIp);
+
+            #endregion BINDING SOCKET
+
+            #region LISTENING SOCKET
+
+            // A backlog of -1 is passed to listen.
+            retval = NativeCode.listen(m_socketHandle, -1);
+
+            if (retval == -1)
+            {
+                this.Disconnect();
+                return false;
+            }
+
+            #endregion LISTENING SOCKET
+
+            m_result = false;
+            this.m_owner.WIN32_StateChanged(this, Win32SocketState.Listening, ref m_result);
+
+            // The accept loop runs on a pool thread. The short sleep gives it time to start
+            // waiting before Listen returns.
+            ThreadPool.QueueUserWorkItem(new WaitCallback(this.ListenProc));
+            Thread.Sleep(100);
+
+            return true;
+        }
+
+        public override Boolean Send(Byte[] m_data, Int32 offset, Int32 lenght)
+        {
+            if (this.Clients.Count == 0)
+                return false;
+
+            Boolean value = true;
+
+            try
+            {
+                lock (this.Clients)
+                {
+                    foreach (IWin32Socket socket in this.Clients.Values)
+                    {
+                        value &= socket.Send(m_data, offset, lenght);
+                    }
+                }
+            }
+            catch
+            {
+                return false;
+            }
+            return value;
+        }
+
+        public override Boolean Connect(String IpAddress, Int32 Port)
+        {
+            throw new SocketException(Convert.ToInt32(SocketError.SocketNotSupported));
+        }
+
+        public override Boolean Connect(IPEndPoint host)
+        {
+            throw new SocketException(Convert.ToInt32(SocketError.SocketNotSupported));
+        }
+
+        public override void ConnectAsync(IPEndPoint host)
+        {
+            throw new SocketException(Convert.ToInt32(SocketError.SocketNotSupported));
+        }
+
+        public override void ConnectAsync(IPEndPoint host, Win32SocketStateHandler StateHandler)
+        {
+            throw new SocketException(Convert.ToInt32(SocketError.SocketNotSupported));
+        }
+
+        public override Boolean Disconnect()
+        {
+            Boolean m_result = false;
+
+            if (this.m_socketHandle > 0)
+            {
+                Int32 m_funcErrorCode = NativeCode.closesocket(this.m_socketHandle);
+
+                //0: The socket was closed successfully.  
+                //-1: An error occurred, and a specific error code can be retrieved by calling WSAGetLastError.
+                if (m_funcErrorCode == 0)
+                {
+                    // Signals the listen event so that ListenProc wakes up instead of waiting out
+                    // its 5-second timeout.
+                    NativeCode.SetEvent(this.m_hListenEvent);
+                    this.m_socketHandle = -1;
+
+                    this.m_owner.WIN32_StateChanged(this, Win32SocketState.NotListening, ref m_result);
+
+                    // Handles are copied first because Dispose on a client may remove it from
+                    // Clients, and changing the dictionary while enumerating it would throw.
+                    ArrayList al = new ArrayList();
+
+                    foreach (IWin32Socket socket in this.Clients.Values)
+                    {
+                        al.Add(socket.Handle);
+                    }
+
+                    while (al.Count > 0)
+                    {
+                        this.Clients[(Int32)al[0]].Dispose();
+                        al.RemoveAt(0);
+                    }
+
+                    return true;
+                }
+            }
+
+            return false;
+
+
+
+        }
+
+        public override Int32 Receive(Byte[] buffer, Int32 offset, Int32 lenght)
+        {
+            throw new SocketException(Convert.ToInt32(SocketError.SocketNotSupported));
+        }
+
+        public override Int32 ReceiveFrom(Byte[] buffer, Int32 offset, Int32 lenght)
+        {
+            throw new SocketException(Convert.ToInt32(SocketError.SocketNotSupported));
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            this.Disconnect();
+        }
+
+        internal override Boolean SetState(Win32SocketState state)
+        {
+            this.m_State = state;
+            return true;
+        }
+
+        private unsafe void ListenProc(Object o)
+        {
+            Byte[] m_socketEvent = new Byte[500];
+
+            while (this.IsDisposed == false)
+            {
+                Thread.Sleep(100);
+                Int32 retval = NativeCode.WSAWaitForMultipleEvents(1, new Int32[1] { this.m_hListenEvent }, false, 5000, false);
+
+                // WSA WAIT TIMEOUT 
+                if (retval == 258)
+                {
+                    Thread.Sleep(100);
+                    continue;
+                }
+
+                // ERROR
+                if ((retval = NativeCode.WSAEnumNetworkEvents(m_socketHandle, m_hListenEvent, m_socketEvent)) == -1)
+                {
+                    break;
+                }
+
+                NativeCode._WSANETWORKEVENTS socketEvents = new NativeCode._WSANETWORKEVENTS();
+                fixed (Byte* buffer = &m_socketEvent[0])
+                {
+                    socketEvents.lNetworkEvents = Marshal.ReadInt32(new IntPtr(buffer));
+                    socketEvents.iErrorCode = new Int32[10];
+                    for (int i = 0; i < 10; i++)
+                    {
+                        // Every slot is read from offset 4, so all ten entries hold the first
+                        // error code.
+                        socketEvents.iErrorCode[i] = Marshal.ReadInt32(new IntPtr(buffer + 4));
+                    }
+                }
+
+                // Bit 32 is FD_CLOSE, which ends the accept loop.
+                if ((socketEvents.lNetworkEvents & 32) != 0)
+                {
+                    break;
+                }
+
+                if ((socketEvents.lNetworkEvents & 8) != 0)
+                {
+                    // Index 8 is the error slot checked for FD_ACCEPT. A nonzero value stops
+                    // listening.
+                    if (socketEvents.iErrorCode[8] == 0)
+                    {
+                        this.WIN32_ACCEPT();
+                    }
+                    else
+                    {
+                        break;
+                    }
+                }
+            }
+
+            NativeCode.WSACloseEvent(this.m_hListenEvent);
+            this.Disconnect();
+        }
+
+        private void WIN32_ACCEPT()
+        {
+            SocketAddress localIp = this.m_localIp.Serialize();
+            Byte[] ibuffer = new Byte[localIp.Size];
+
+            for (int i = 0; i < localIp.Size; i++)
+            {
+                ibuffer[i] = localIp[i];
+            }
+
+            Int32 size = ibuffer.Length;
+            Int32 handle = NativeCode.accept(m_socketHandle, ibuffer, ref size);
+
+            // The address length returned by accept is overwritten with the buffer size, so the
+            // full serialized address is copied back.
+            size = ibuffer.Length;
+            for (int i = 0; i < localIp.Size; i++)
+            {
+                localIp[i] = ibuffer[i];
+            }
+
+            Win32ClientSocket client = CreateClientSocket(handle, this.m_localIp.Create(localIp));
+
+            lock (this.Clients)
+            {
+                // A handle already in Clients is not added again and no second connect thread is
+                // started for it.
+                if (!this.Clients.ContainsKey(handle))
+                {
+                    this.Clients.Add(client.Handle, client);
+
+                    Thread thread = new Thread(new ThreadStart(client.OnConnectedProc));
+                    thread.Start();
+                }
+            }
+        }
+
+        private Win32ClientSocket CreateClientSocket(Int32 Handle, EndPoint remoteIp)
+        {
+            Win32ClientSocket client = new Win32ClientSocket(this.m_owner);
+            client.m_socketHandle = Handle;
+            // Marks the client as a server-side peer, created from an accepted handle and not from
+            // its own connect.
+            client.IsRemote = true;
+            client.m_remoteIp = remoteIp;
+            client.m_localIp = this.m_localIp;
+            return client;
+        }
+
+
+    }
+}
