@@ -819,4 +819,110 @@ namespace ModelsModule.Entity
         /// </summary>
         public virtual Yakinlik Yakinlik { get; set; }
     }
+
+    public class AccessPanelData
+    {
+        public int ID { get; set; }
+    }
+
+    /// <summary>
+    /// Answer rows of an announcement shown in class; VwSiniftaGoster_V2 reads the ID as Expr1.
+    /// </summary>
+    public class AnonsCevapTablosu
+    {
+        public System.Guid ID { get; set; }
+        public int SiniftaGosterTabloId { get; set; }
+        public bool MesajIletildiMi { get; set; }
+        public bool AnonsEdildiMi { get; set; }
+        public System.DateTime IslemZamani { get; set; }
+        public byte ClientId { get; set; }
+
+        /// <summary>
+        /// Inverse of SiniftaGoster2.AnonsCevapTablosu, keyed by SiniftaGosterTabloId.
+        /// </summary>
+        public virtual SiniftaGoster2 SiniftaGoster2 { get; set; }
+    }
+
+    public class BankaHareketleri
+    {
+        public int ID { get; set; }
+    }
+
+    public class Cari
+    {
+        public Cari()
+        {
+            this.FaturaHar = new HashSet<FaturaHar>();
+        }
+
+        public int Id { get; set; }
+
+        /// <summary>
+        /// Inverse of FaturaHar.Cari, which is keyed by FaturaHar.CariId.
+        /// </summary>
+        public virtual ICollection<FaturaHar> FaturaHar { get; set; }
+    }
+
+    public class Client
+    {
+        public int ID { get; set; }
+    }
+
+    public class ClientDuyuruMesaji
+    {
+        public int ID { get; set; }
+    }
+
+    public class ClientDuyurulari
+    {
+        public int ID { get; set; }
+    }
+
+    public class ClientLog
+    {
+        public int ID { get; set; }
+    }
+
+    public class VW_VeliListesi
+    {
+        public int ID { get; set; }
+    }
+
+    public class VW_VeliListesi2
+    {
+        public int ID { get; set; }
+    }
+
+    public class WVParmakIziOlanKisiler
+    {
+        public int ID { get; set; }
+    }
+
+    public class Yakinlik
+    {
+        public Yakinlik()
+        {
+            this.TBLOgrenciHar = new HashSet<TBLOgrenciHar>();
+        }
+
+        public int ID { get; set; }
+        public string DurumAd { get; set; }
+
+        /// <summary>
+        /// Inverse of TBLOgrenciHar.Yakinlik, keyed by TBLOgrenciHar.YakinlikID.
+        /// </summary>
+        public virtual ICollection<TBLOgrenciHar> TBLOgrenciHar { get; set; }
+    }
+
+    public class YemekListesi
+    {
+        public int ID { get; set; }
+    }
+
+    /// <summary>
+    /// Stored as a byte; the views read the same column as byte?.
+    /// </summary>
+    public enum OgrenimSekli : byte
+    {
+    }
 }

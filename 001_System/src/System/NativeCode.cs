@@ -316,6 +316,14 @@ namespace System
             SET = 3,
         };
 
+        [Flags]
+        public enum NetEvent
+        {
+            Read = FD_READ,
+            Connect = FD_CONNECT,
+            Close = FD_CLOSE,
+        };
+
 
 
         [DllImport("Ws2_32.dll" , CharSet = System.Runtime.InteropServices.CharSet.Ansi , ExactSpelling = true, SetLastError = true)]

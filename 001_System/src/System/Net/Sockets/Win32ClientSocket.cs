@@ -525,7 +525,7 @@ namespace System.Net.Sockets
 
 		/// <summary>
 		/// Once the list grows past ReceiveBufferLenght it is cleared before the new bytes are
-		/// added; Deserialize is called until it returns null and is expected to remove what it
+		/// added; CheckData is called until it returns null and is expected to remove what it
 		/// consumes.
 		/// </summary>
 		private void ReadDataOnArraylist(byte[] pData)
@@ -535,7 +535,7 @@ namespace System.Net.Sockets
 
 			m_buffer.AddRange(pData);
 			
-			while((pData = m_owner.DataProtocol.Deserialize(m_buffer))!=null)
+			while((pData = m_owner.DataProtocol.CheckData(m_buffer))!=null)
 			{
 				m_owner.WIN32_Receive(this, pData);
 			}

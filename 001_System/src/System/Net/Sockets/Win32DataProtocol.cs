@@ -132,7 +132,7 @@ namespace System.Net.Sockets
         {
             Collections.ArrayList m_list = new Collections.ArrayList();
             m_list.AddRange(data);
-            byte[] finalResult = Deserialize(m_list);
+            byte[] finalResult = CheckData(m_list);
             m_list.Clear();
             m_list = null;
             return finalResult;

@@ -41,6 +41,11 @@ namespace System.Net.Sockets
             get { return this.m_State; }
         }
 
+        public override Boolean Listen(Int32 port)
+        {
+            return Listen(port, -1);
+        }
+
         public override Boolean Listen(Int32 port, Int32 maxConnection)
         {
             if (m_State == Win32SocketState.Listening)
@@ -196,6 +201,11 @@ namespace System.Net.Sockets
         }
 
         public override void ConnectAsync(IPEndPoint host, Win32SocketStateHandler StateHandler)
+        {
+            throw new SocketException(Convert.ToInt32(SocketError.SocketNotSupported));
+        }
+
+        public override Boolean DisconnectAsync(Win32SocketStateHandler StateHandler)
         {
             throw new SocketException(Convert.ToInt32(SocketError.SocketNotSupported));
         }
