@@ -1,0 +1,113 @@
+using System;
+using System.Diagnostics;
+using System.Dynamic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Security;
+using System.Threading;
+using Raltevex.Tools;
+using Xunit;
+
+namespace Tests.Tools
+{
+    // MailHelper sends to smtp.yandex.ru:587 (pointed at 127.0.0.1 by /etc/hosts); each test runs the SMTP stand-in there.
+    public class MailHelperTests : IDisposable
+    {
+        readonly string work = Path.Combine(Path.GetTempPath(), "MailHelperTests-" + Guid.NewGuid().ToString("N"));
+        readonly string inbox;
+        readonly Process server;
+        readonly RemoteCertificateValidationCallback previousCallback = ServicePointManager.ServerCertificateValidationCallback;
+
+        public MailHelperTests()
+        {
+            inbox = Path.Combine(work, "inbox");
+            Directory.CreateDirectory(work);
+            string script = null;
+            for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); script == null && dir != null; dir = dir.Parent)
+                if (File.Exists(Path.Combine(dir.FullName, "stubs/SmtpServer/smtp_server.py")))
+                    script = Path.Combine(dir.FullName, "stubs/SmtpServer/smtp_server.py");
+            server = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"\"{script}\" \"{inbox}\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            var ready = server.StandardOutput.ReadLineAsync();
+            if (!ready.Wait(20000) || ready.Result == null || !ready.Result.StartsWith("ready "))
+            {
+                Dispose();
+                throw new Exception("the SMTP stand-in did not start on port 587");
+            }
+            string fingerprint = ready.Result.Substring(6);
+            ServicePointManager.ServerCertificateValidationCallback =
+                (s, cert, chain, errors) => errors == SslPolicyErrors.None || cert.GetCertHashString() == fingerprint;
+        }
+
+        public void Dispose()
+        {
+            ServicePointManager.ServerCertificateValidationCallback = previousCallback;
+            if (!server.HasExited)
+                server.Kill();
+            server.WaitForExit(5000);
+            Directory.Delete(work, true);
+        }
+
+        MailFile[] Receive(int count)
+        {
+            var deadline = DateTime.Now.AddSeconds(30);
+            while (Files().Length < count && DateTime.Now < deadline)
+                Thread.Sleep(100);
+            Thread.Sleep(300); // no more than expected may follow
+            Assert.Equal(count, Files().Length);
+            return Files().Select(MailFile.Read).ToArray();
+        }
+
+        string[] Files() => Directory.Exists(inbox) ? Directory.GetFiles(inbox, "*.eml") : new string[0];
+
+        [Fact]
+        public void SendDeliversTheHtmlMailWithItsAttachmentToEachAddress()
+        {
+            string attachment = Path.Combine(work, "yoklama.csv");
+            File.WriteAllText(attachment, "Ad;Giriş\nAyşe;08:01\n");
+            const string html = "<h1>Yoklama</h1><p>Ek dosya: <b>bugün</b></p>";
+
+            MailHelper.Send("Günlük yoklama", html, attachment, "mudur@okul.test", "veli@okul.test");
+
+            var mails = Receive(2);
+            Assert.Equal(new[] { "mudur@okul.test", "veli@okul.test" }, mails.Select(m => m.Header("To")).OrderBy(t => t));
+            foreach (var mail in mails)
+            {
+                Assert.Equal("notification@mailer.example", mail.Header("From"));
+                Assert.Equal("Günlük yoklama", mail.Header("Subject"));
+                Assert.Equal(2, mail.Parts.Count);
+                Assert.StartsWith("text/html", mail.Parts[0].Header("Content-Type"));
+                Assert.Equal(html, mail.Parts[0].Text);
+                Assert.Contains("filename=yoklama.csv", mail.Parts[1].Header("Content-Disposition"));
+                Assert.Equal(File.ReadAllBytes(attachment), mail.Parts[1].Content);
+            }
+        }
+
+        [Fact]
+        public void SendContactMailDeliversTheModelTableToEachAddressWithoutAttachment()
+        {
+            dynamic model = new ExpandoObject();
+            model.Module = "Kapı";
+            model.Name = "Örnek Okulu";
+            model.Title = "Kart okunmuyor";
+            model.Message = "Ana kapıdaki okuyucu çalışmıyor.";
+            model.AttachmentPath = "";
+            model.ContactMails = "destek@okul.test;bilgi@okul.test";
+
+            MailHelper.SendContactMail(model);
+
+            var mails = Receive(2);
+            Assert.Equal(new[] { "bilgi@okul.test", "destek@okul.test" }, mails.Select(m => m.Header("To")).OrderBy(t => t));
+            foreach (var mail in mails)
+            {
+                Assert.Equal("Kapı yeni mail alındı!", mail.Header("Subject"));
+                Assert.StartsWith("text/html", mail.Header("Content-Type")); // one part: no attachment for the empty path
+                Assert.Empty(mail.Parts);
+                string body = mail.Text;
+                Assert.Matches(@"<td>\d\d\.\d\d\.\d{4} \d\d:\d\d:\d\d / \(işlem Yapan Bilgisayar Adı : " + Environment.MachineName + @"\)</td>", body);
+                foreach (var cell in new[] { Environment.MachineName, "Örnek Okulu", "Kart okunmuyor", "Ana kapıdaki okuyucu çalışmıyor." })
+                    Assert.Contains("<td>" + cell + "</td>", body);
+            }
+        }
+    }
+}
