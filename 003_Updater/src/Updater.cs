@@ -252,7 +252,7 @@ namespace Updater
                 }
                 ChanceProgressLabel("Güncelleme dosyası çalıştırılıyor..");
                 Process.Start(startInfo);
-                Application.Exit();
+                Environment.Exit(0);
 
             }
             launcherDownloadComplated = true;
@@ -348,7 +348,7 @@ namespace Updater
                         break;
                     case "SINIFV2":
                         startInfo.Arguments = "AnaokuluSolveRen_" + _modul + "658473";
-                        startInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "ClassroomWinApp";
+                        startInfo.FileName = AppDomain.CurrentDomain.BaseDirectory + "ClassroomWinApp.exe";
                         break;
                     case "YONETIM":
                         startInfo.Arguments = "AnaokuluSolveRen_" + _modul + "658473 lauVer:" + Application.ProductVersion;
