@@ -192,7 +192,7 @@ namespace PRILEREN
             mCommunicationType = CommunicationType.Tcp_Ip;
             mConnectionType = ConnectionType.Client;
 
-            // Unlike Listen, a client connect sets mIsReady only when the socket call succeeds.
+            // Like Listen, a client connect sets mIsReady only when the socket call succeeds.
             mIsReady = mSocket.Connect(IpAddress, Port);
             return mIsReady;
 
@@ -205,7 +205,8 @@ namespace PRILEREN
 
             mCommunicationType = CommunicationType.Tcp_Ip;
             mConnectionType = ConnectionType.Server;
-            return mSocket.Listen(Port);
+            mIsReady = mSocket.Listen(Port);
+            return mIsReady;
 
         }
 

@@ -170,8 +170,8 @@ namespace System.Net.Sockets
 				
 				if (ker == 0)
 				{
-                    NativeCode.SetEvent(m_hConnectionEvent);
 					m_socketHandle = -1;
+                    NativeCode.SetEvent(m_hConnectionEvent);
 
 					if (m_State != Win32SocketState.Disconnected)
 					{

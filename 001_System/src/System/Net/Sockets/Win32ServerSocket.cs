@@ -224,8 +224,8 @@ namespace System.Net.Sockets
                 {
                     // Signals the listen event so that ListenProc wakes up instead of waiting out
                     // its 5-second timeout.
-                    NativeCode.SetEvent(this.m_hListenEvent);
                     this.m_socketHandle = -1;
+                    NativeCode.SetEvent(this.m_hListenEvent);
 
                     this.m_owner.WIN32_StateChanged(this, Win32SocketState.NotListening, ref m_result);
 
