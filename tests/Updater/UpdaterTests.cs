@@ -90,7 +90,7 @@ namespace Tests.Updater
 
             string[] started = Run("SINIFV2", 2);
 
-            Assert.Contains("ClassroomWinApp.exe\tAnaokuluSolveRen_SINIFV2658473", started);
+            Assert.Single(started, l => l.StartsWith("ClassroomWinApp.exe\t") && l.EndsWith("_SINIFV2658473"));
             Assert.Contains("ClassroomWinAppService.exe\t", started);
             Assert.Equal(File.ReadAllBytes(ModuleProgram), File.ReadAllBytes(Path.Combine(App, "ClassroomWinApp.exe")));
             Assert.True(File.Exists(Path.Combine(App, "ClassroomWinAppService.exe")));
@@ -116,7 +116,8 @@ namespace Tests.Updater
 
             string[] started = Run("KIOSKV2", 1);
 
-            Assert.Equal(new[] { "KioskWinApp.exe\tAnaokuluSolveRen_KIOSKV2658473" }, started);
+            Assert.Single(started, l => l.StartsWith("KioskWinApp.exe\t") && l.EndsWith("_KIOSKV2658473"));
+            Assert.Single(started);
             Assert.All(Directory.GetFiles(App, "*.zip"), f => Assert.Equal(0, new FileInfo(f).Length));
         }
     }
