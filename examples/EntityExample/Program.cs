@@ -1,33 +1,23 @@
 using System;
-using System.Data.Common;
 using System.IO;
 using System.Data.Entity;
 using System.Linq;
-using System.Runtime.InteropServices;
 using ModelsModule.Entity;
+using Tests.Entity;
 
 // 004 example: a database file from the shipped schema, then tables, views and procedures through KindergardenDBEntities.
 class Program
 {
     static int Main()
     {
-        if (RuntimeInformation.OSArchitecture != Architecture.X64 || !RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
+        if (EntityDb.Unsupported != null)
         {
-            Console.WriteLine("No native SQLite for " + RuntimeInformation.OSArchitecture + " here (only linux-x64 is shipped).");
+            Console.WriteLine(EntityDb.Unsupported);
             return 1;
         }
         // App.config names the file as |DataDirectory|/kindergarden.db, that is beside this program.
         var file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "kindergarden.db");
-        File.Delete(file);
-        using (var con = DbProviderFactories.GetFactory("System.Data.SQLite").CreateConnection())
-        using (var sql = new StreamReader(typeof(KindergardenDBEntities).Assembly.GetManifestResourceStream("KindergardenDB.sqlite.sql")))
-        {
-            con.ConnectionString = "data source=" + file;
-            con.Open();
-            var cmd = con.CreateCommand();
-            cmd.CommandText = sql.ReadToEnd();
-            cmd.ExecuteNonQuery();
-        }
+        EntityDb.Create(file);
         Console.WriteLine("Created " + file);
 
         int ayseId, canId;

@@ -1,11 +1,9 @@
 // Example of 002: Crypto round trip, then MailHelper's two jobs delivered to the SMTP stand-in (stubs/SmtpServer).
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Dynamic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Threading;
 using Raltevex.Tools;
 using Tests.Tools;
@@ -22,53 +20,38 @@ static class Program
         string inbox = Path.Combine(work, "inbox"), attachment = Path.Combine(work, "rapor.txt");
         Directory.CreateDirectory(work);
         File.WriteAllText(attachment, "Giriş: 41, çıkış: 39\n");
-        string script = FindUp("stubs/SmtpServer/smtp_server.py");
-        var server = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"\"{script}\" \"{inbox}\"") { UseShellExecute = false, RedirectStandardOutput = true });
         try
         {
-            var ready = server.StandardOutput.ReadLineAsync();
-            if (!ready.Wait(20000) || ready.Result == null || !ready.Result.StartsWith("ready "))
-                throw new Exception("SMTP stand-in did not start (is port 587 free, is smtp.yandex.ru in /etc/hosts?)");
-            string fingerprint = ready.Result.Substring(6);
-            ServicePointManager.ServerCertificateValidationCallback = (s, cert, chain, errors) => cert.GetCertHashString() == fingerprint;
-
-            MailHelper.Send("Günlük rapor", "<h1>Rapor</h1><p>Ek dosyaya bakınız.</p>", attachment, "mudur@okul.test", "veli@okul.test");
-            dynamic model = new ExpandoObject();
-            model.Module = "Kapı";
-            model.Name = "Örnek Okulu";
-            model.Title = "Kart okunmuyor";
-            model.Message = "Ana kapıdaki okuyucu kartları okumuyor.";
-            model.AttachmentPath = "";
-            model.ContactMails = "destek@okul.test;bilgi@okul.test";
-            MailHelper.SendContactMail(model);
-
-            var deadline = DateTime.Now.AddSeconds(30);
-            string[] mails;
-            while ((mails = Directory.Exists(inbox) ? Directory.GetFiles(inbox, "*.eml") : new string[0]).Length < 4 && DateTime.Now < deadline)
-                Thread.Sleep(100);
-            foreach (var file in mails.OrderBy(f => f.Length).ThenBy(f => f))
+            using (new SmtpStandIn(inbox))
             {
-                var mail = MailFile.Read(file);
-                Console.WriteLine($"\n== {Path.GetFileName(file)}: From {mail.Header("From")} To {mail.Header("To")}\n   Subject: {mail.Header("Subject")}");
-                foreach (var part in mail.Parts.Count > 0 ? mail.Parts : new List<MailFile> { mail })
-                    Console.WriteLine($"   [{part.Header("Content-Type")}{(part.Header("Content-Disposition") is string d ? "; " + d : "")}]\n{part.Text.TrimEnd()}");
+                MailHelper.Send("Günlük rapor", "<h1>Rapor</h1><p>Ek dosyaya bakınız.</p>", attachment, "mudur@okul.test", "veli@okul.test");
+                dynamic model = new ExpandoObject();
+                model.Module = "Kapı";
+                model.Name = "Örnek Okulu";
+                model.Title = "Kart okunmuyor";
+                model.Message = "Ana kapıdaki okuyucu kartları okumuyor.";
+                model.AttachmentPath = "";
+                model.ContactMails = "destek@okul.test;bilgi@okul.test";
+                MailHelper.SendContactMail(model);
+
+                var deadline = DateTime.Now.AddSeconds(30);
+                string[] mails;
+                while ((mails = Directory.Exists(inbox) ? Directory.GetFiles(inbox, "*.eml") : new string[0]).Length < 4 && DateTime.Now < deadline)
+                    Thread.Sleep(100);
+                foreach (var file in mails.OrderBy(f => f.Length).ThenBy(f => f))
+                {
+                    var mail = MailFile.Read(file);
+                    Console.WriteLine($"\n== {Path.GetFileName(file)}: From {mail.Header("From")} To {mail.Header("To")}\n   Subject: {mail.Header("Subject")}");
+                    foreach (var part in mail.Parts.Count > 0 ? mail.Parts : new List<MailFile> { mail })
+                        Console.WriteLine($"   [{part.Header("Content-Type")}{(part.Header("Content-Disposition") is string d ? "; " + d : "")}]\n{part.Text.TrimEnd()}");
+                }
+                Console.WriteLine($"{mails.Length} of 4 mails received.");
+                return mails.Length == 4 ? 0 : 1;
             }
-            Console.WriteLine($"{mails.Length} of 4 mails received.");
-            return mails.Length == 4 ? 0 : 1;
         }
         finally
         {
-            server.Kill();
-            server.WaitForExit(5000);
             Directory.Delete(work, true);
         }
-    }
-
-    static string FindUp(string relative)
-    {
-        for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-            if (File.Exists(Path.Combine(dir.FullName, relative)))
-                return Path.Combine(dir.FullName, relative);
-        throw new FileNotFoundException(relative);
     }
 }

@@ -164,10 +164,15 @@ EXPORT int getsockopt(int s, int level, int name, void *val, int *len) {
     return 0;
 }
 
+/* Unties socket s from every event object it was tied to. */
+static void detach(int s) { /* lock held */
+    for (int i = 0; i < ntab; i++)
+        if (tab[i] && tab[i]->kind == EV && tab[i]->sock == s) tab[i]->sock = -1;
+}
+
 EXPORT int closesocket(int s) {
     LOCK;
-    for (int i = 0; i < ntab; i++)
-        if (tab[i] && tab[i]->kind == EV && tab[i]->sock == s) tab[i]->sock = -1; /* WSAEnumNetworkEvents fails from now on */
+    detach(s); /* WSAEnumNetworkEvents fails from now on */
     UNLOCK;
     syscall(SYS_shutdown, s, 2); /* ends it at once, even while another thread still polls it */
     return close(s) == -1 ? fail() : 0;
@@ -196,11 +201,7 @@ EXPORT int WSAEventSelect(int s, int h, int mask) {
     if (fl == -1 || fcntl(s, F_SETFL, fl | O_NONBLOCK) == -1) return fail();
     LOCK;
     obj *o = get(h, EV);
-    if (o) {
-        for (int i = 0; i < ntab; i++)
-            if (tab[i] && tab[i]->kind == EV && tab[i]->sock == s) tab[i]->sock = -1;
-        o->sock = s; o->mask = mask;
-    }
+    if (o) { detach(s); o->sock = s; o->mask = mask; }
     UNLOCK;
     return o ? 0 : -1;
 }

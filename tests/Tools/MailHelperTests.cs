@@ -1,10 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.Dynamic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Security;
 using System.Threading;
 using Raltevex.Tools;
 using Xunit;
@@ -16,35 +13,19 @@ namespace Tests.Tools
     {
         readonly string work = Path.Combine(Path.GetTempPath(), "MailHelperTests-" + Guid.NewGuid().ToString("N"));
         readonly string inbox;
-        readonly Process server;
-        readonly RemoteCertificateValidationCallback previousCallback = ServicePointManager.ServerCertificateValidationCallback;
+        readonly SmtpStandIn smtp;
 
         public MailHelperTests()
         {
             inbox = Path.Combine(work, "inbox");
             Directory.CreateDirectory(work);
-            string script = null;
-            for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); script == null && dir != null; dir = dir.Parent)
-                if (File.Exists(Path.Combine(dir.FullName, "stubs/SmtpServer/smtp_server.py")))
-                    script = Path.Combine(dir.FullName, "stubs/SmtpServer/smtp_server.py");
-            server = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"\"{script}\" \"{inbox}\"") { UseShellExecute = false, RedirectStandardOutput = true });
-            var ready = server.StandardOutput.ReadLineAsync();
-            if (!ready.Wait(20000) || ready.Result == null || !ready.Result.StartsWith("ready "))
-            {
-                Dispose();
-                throw new Exception("the SMTP stand-in did not start on port 587");
-            }
-            string fingerprint = ready.Result.Substring(6);
-            ServicePointManager.ServerCertificateValidationCallback =
-                (s, cert, chain, errors) => errors == SslPolicyErrors.None || cert.GetCertHashString() == fingerprint;
+            try { smtp = new SmtpStandIn(inbox); }
+            catch { Directory.Delete(work, true); throw; }
         }
 
         public void Dispose()
         {
-            ServicePointManager.ServerCertificateValidationCallback = previousCallback;
-            if (!server.HasExited)
-                server.Kill();
-            server.WaitForExit(5000);
+            smtp.Dispose();
             Directory.Delete(work, true);
         }
 
