@@ -21,6 +21,7 @@ static class ModuleProgram
             }
             log.Seek(0, SeekOrigin.End);
             log.Write(line, 0, line.Length);
+            log.Flush(); // written before the lock is let go, or the next program writes at the same end
             log.Unlock(0, 1);
         }
     }

@@ -8,8 +8,13 @@ using Xunit;
 
 namespace Tests.Updater
 {
+    // Alone: the Updater reads the names of all running processes, and one that exits meanwhile (another test's) makes it fail.
+    [CollectionDefinition("Updater", DisableParallelization = true)]
+    public class UpdaterCollection { }
+
     // Runs Updater.exe (from a temp copy of its build folder) against the UpdateServer stand-in as its http_proxy;
     // every program it starts is the ModuleProgram stand-in, which records its file name and arguments in started.txt.
+    [Collection("Updater")]
     public class UpdaterTests : IDisposable
     {
         static readonly string Bin = Path.GetDirectoryName(typeof(UpdaterTests).Assembly.Location);
