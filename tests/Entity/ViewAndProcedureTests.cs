@@ -46,14 +46,14 @@ namespace Tests.Entity
                 var ogr = new Ogrenci { OgrenciAdi = "Ayşe" };
                 db.Ogrenci.Add(ogr);
                 db.SaveChanges();
-                db.Sp_OdemePlaniEkle("Aidat", new DateTime(2024, 9, 15), 2500.50m, 3, DateTime.Now, "mudur");
+                db.Sp_OdemePlaniEkle("Aidat", new DateTime(2025, 1, 31, 10, 30, 0), 2500.50m, 4, DateTime.Now, "mudur");
                 int plan = db.TBLOdemePlani.Single().ID;
-                Assert.Equal(3, db.SP_TaksitHarEkle(ogr.ID, plan, "1"));
+                Assert.Equal(4, db.SP_TaksitHarEkle(ogr.ID, plan, "1"));
                 Assert.Equal(0, db.SP_TaksitHarEkle(ogr.ID, plan + 1, "1"));
                 var rows = db.TBLTaksitliOdeme.OrderBy(t => t.VadeTarihi).ToList();
-                Assert.Equal(new DateTime?[] { new DateTime(2024, 9, 15), new DateTime(2024, 10, 15), new DateTime(2024, 11, 15) }, rows.Select(t => t.VadeTarihi));
+                Assert.Equal(new DateTime?[] { new DateTime(2025, 1, 31, 10, 30, 0), new DateTime(2025, 2, 28, 10, 30, 0), new DateTime(2025, 3, 31, 10, 30, 0), new DateTime(2025, 4, 30, 10, 30, 0) }, rows.Select(t => t.VadeTarihi));
                 Assert.All(rows, t => Assert.Equal(new object[] { ogr.ID, plan, 2500.50m }, new object[] { t.CariID, t.OdemePlaniID, t.Borc }));
-                Assert.Equal(new[] { "Eylül", "Ekim", "Kasım" }, db.VWTaksitListesi.OrderBy(t => t.VadeTarihi).Select(t => t.AyIsim));
+                Assert.Equal(new[] { "Ocak", "Şubat", "Mart", "Nisan" }, db.VWTaksitListesi.OrderBy(t => t.VadeTarihi).Select(t => t.AyIsim));
             }
         }
 
