@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Dynamic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Raltevex.Tools;
 using Tests.Tools;
 
@@ -22,7 +21,7 @@ static class Program
         File.WriteAllText(attachment, "Giriş: 41, çıkış: 39\n");
         try
         {
-            using (new SmtpStandIn(inbox))
+            using (var smtp = new SmtpStandIn(inbox))
             {
                 MailHelper.Send("Günlük rapor", "<h1>Rapor</h1><p>Ek dosyaya bakınız.</p>", attachment, "mudur@okul.test", "veli@okul.test");
                 dynamic model = new ExpandoObject();
@@ -34,10 +33,7 @@ static class Program
                 model.ContactMails = "destek@okul.test;bilgi@okul.test";
                 MailHelper.SendContactMail(model);
 
-                var deadline = DateTime.Now.AddSeconds(30);
-                string[] mails;
-                while ((mails = Directory.Exists(inbox) ? Directory.GetFiles(inbox, "*.eml") : new string[0]).Length < 4 && DateTime.Now < deadline)
-                    Thread.Sleep(100);
+                string[] mails = smtp.WaitForMails(4);
                 foreach (var file in mails.OrderBy(f => f.Length).ThenBy(f => f))
                 {
                     var mail = MailFile.Read(file);

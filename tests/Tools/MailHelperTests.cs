@@ -12,14 +12,12 @@ namespace Tests.Tools
     public class MailHelperTests : IDisposable
     {
         readonly string work = Path.Combine(Path.GetTempPath(), "MailHelperTests-" + Guid.NewGuid().ToString("N"));
-        readonly string inbox;
         readonly SmtpStandIn smtp;
 
         public MailHelperTests()
         {
-            inbox = Path.Combine(work, "inbox");
             Directory.CreateDirectory(work);
-            try { smtp = new SmtpStandIn(inbox); }
+            try { smtp = new SmtpStandIn(Path.Combine(work, "inbox")); }
             catch { Directory.Delete(work, true); throw; }
         }
 
@@ -31,15 +29,12 @@ namespace Tests.Tools
 
         MailFile[] Receive(int count)
         {
-            var deadline = DateTime.Now.AddSeconds(30);
-            while (Files().Length < count && DateTime.Now < deadline)
-                Thread.Sleep(100);
+            smtp.WaitForMails(count);
             Thread.Sleep(300); // no more than expected may follow
-            Assert.Equal(count, Files().Length);
-            return Files().Select(MailFile.Read).ToArray();
+            string[] files = smtp.Mails();
+            Assert.Equal(count, files.Length);
+            return files.Select(MailFile.Read).ToArray();
         }
-
-        string[] Files() => Directory.Exists(inbox) ? Directory.GetFiles(inbox, "*.eml") : new string[0];
 
         [Fact]
         public void SendDeliversTheHtmlMailWithItsAttachmentToEachAddress()

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Security;
+using System.Threading;
 
 namespace Tests.Tools
 {
@@ -11,10 +12,12 @@ namespace Tests.Tools
     {
         const string Script = "stubs/SmtpServer/smtp_server.py";
         readonly Process server;
+        readonly string inbox;
         readonly RemoteCertificateValidationCallback previousCallback = ServicePointManager.ServerCertificateValidationCallback;
 
         public SmtpStandIn(string inbox)
         {
+            this.inbox = inbox;
             string script = null;
             for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); script == null && dir != null; dir = dir.Parent)
                 if (File.Exists(Path.Combine(dir.FullName, Script)))
@@ -29,6 +32,19 @@ namespace Tests.Tools
             string fingerprint = ready.Result.Substring(6);
             ServicePointManager.ServerCertificateValidationCallback =
                 (s, cert, chain, errors) => errors == SslPolicyErrors.None || cert.GetCertHashString() == fingerprint;
+        }
+
+        // The messages received so far, one .eml file each.
+        public string[] Mails() => Directory.Exists(inbox) ? Directory.GetFiles(inbox, "*.eml") : new string[0];
+
+        // Waits up to 30 s until at least count messages have arrived; returns those there.
+        public string[] WaitForMails(int count)
+        {
+            var deadline = DateTime.Now.AddSeconds(30);
+            string[] mails;
+            while ((mails = Mails()).Length < count && DateTime.Now < deadline)
+                Thread.Sleep(100);
+            return mails;
         }
 
         public void Dispose()
