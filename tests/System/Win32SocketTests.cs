@@ -16,6 +16,22 @@ namespace Tests.System
         static Win32Socket NewSocket() { return new Win32Socket(SocketType.Stream, SocketOptionLevel.Tcp); }
         static byte[] Ascii(string s) { return Encoding.ASCII.GetBytes(s); }
 
+        // Runs test with a new socket and a loopback listener (and its port) for it to connect to; stops the listener afterwards.
+        static void WithListener(Action<Win32Socket, TcpListener, int> test)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                using (var s = NewSocket())
+                    test(s, listener, ((IPEndPoint)listener.LocalEndpoint).Port);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
         [Fact]
         public void ServerAcceptsUnlessCancelledSendsToAllAndDisconnectsAll()
         {
@@ -92,95 +108,68 @@ namespace Tests.System
         [Fact]
         public void LengthFramedReceiveJoinsASplitFrameAndSendFramesWithTheLength()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            try
+            WithListener((s, listener, port) =>
             {
-                using (var s = NewSocket())
+                s.DataProtocol = new Win32DataProtocol(new byte[] { 0xAA, 0xBB }, new byte[] { 0xCC }, true);
+                var got = new ConcurrentQueue<string>();
+                s.Receive += (x, d) => got.Enqueue(Encoding.ASCII.GetString(d));
+                Assert.True(s.Connect("127.0.0.1", port));
+                using (var peer = listener.AcceptTcpClient())
                 {
-                    s.DataProtocol = new Win32DataProtocol(new byte[] { 0xAA, 0xBB }, new byte[] { 0xCC }, true);
-                    var got = new ConcurrentQueue<string>();
-                    s.Receive += (x, d) => got.Enqueue(Encoding.ASCII.GetString(d));
-                    Assert.True(s.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port));
-                    using (var peer = listener.AcceptTcpClient())
-                    {
-                        var st = peer.GetStream();
-                        byte[] one = s.DataProtocol.Serialize(Ascii("hello")), two = s.DataProtocol.Serialize(Ascii("world!"));
-                        st.Write(one, 0, 4);
-                        Thread.Sleep(200);
-                        var rest = one.Skip(4).Concat(two).ToArray();
-                        st.Write(rest, 0, rest.Length);
-                        Assert.True(Until(() => got.Count == 2));
-                        Assert.Equal(new[] { "hello", "world!" }, got);
+                    var st = peer.GetStream();
+                    byte[] one = s.DataProtocol.Serialize(Ascii("hello")), two = s.DataProtocol.Serialize(Ascii("world!"));
+                    st.Write(one, 0, 4);
+                    Thread.Sleep(200);
+                    var rest = one.Skip(4).Concat(two).ToArray();
+                    st.Write(rest, 0, rest.Length);
+                    Assert.True(Until(() => got.Count == 2));
+                    Assert.Equal(new[] { "hello", "world!" }, got);
 
-                        Assert.True(s.Send(Ascii("ok")));
-                        var wire = new byte[9];
-                        st.ReadTimeout = 5000;
-                        for (int n = 0; n < wire.Length;) n += st.Read(wire, n, wire.Length - n);
-                        Assert.Equal(new byte[] { 0xAA, 0xBB, 2, 0, 0, 0, (byte)'o', (byte)'k', 0xCC }, wire);
-                    }
+                    Assert.True(s.Send(Ascii("ok")));
+                    var wire = new byte[9];
+                    st.ReadTimeout = 5000;
+                    for (int n = 0; n < wire.Length;) n += st.Read(wire, n, wire.Length - n);
+                    Assert.Equal(new byte[] { 0xAA, 0xBB, 2, 0, 0, 0, (byte)'o', (byte)'k', 0xCC }, wire);
                 }
-            }
-            finally
-            {
-                listener.Stop();
-            }
+            });
         }
 
         [Fact]
         public void TryAgainConnectionReconnectsAfterThePeerDropsTheLink()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            try
+            WithListener((s, listener, port) =>
             {
-                using (var s = NewSocket())
-                {
-                    int connected = 0, disconnected = 0;
-                    s.Connected += x => Interlocked.Increment(ref connected);
-                    s.Disconnected += x => Interlocked.Increment(ref disconnected);
-                    s.TryAgainConnection = true;
-                    Assert.True(s.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port));
-                    listener.AcceptTcpClient().Close();
-                    Assert.True(Until(() => disconnected == 1));
-                    Assert.True(Until(() => listener.Pending(), 10000), "reconnects after 3 s");
-                    listener.AcceptTcpClient().Close();
-                    Assert.True(Until(() => connected == 2));
-                }
-            }
-            finally
-            {
-                listener.Stop();
-            }
+                int connected = 0, disconnected = 0;
+                s.Connected += x => Interlocked.Increment(ref connected);
+                s.Disconnected += x => Interlocked.Increment(ref disconnected);
+                s.TryAgainConnection = true;
+                Assert.True(s.Connect("127.0.0.1", port));
+                listener.AcceptTcpClient().Close();
+                Assert.True(Until(() => disconnected == 1));
+                Assert.True(Until(() => listener.Pending(), 10000), "reconnects after 3 s");
+                listener.AcceptTcpClient().Close();
+                Assert.True(Until(() => connected == 2));
+            });
         }
 
         [Fact]
         public void OwnerOptionsReachTheSocketAndLingerRoundTrips()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            try
+            WithListener((s, listener, port) =>
             {
-                using (var s = NewSocket())
-                {
-                    s.ReceiveBufferLenght = 65536;
-                    s.SendTimeOut = 1500;
-                    Assert.True(s.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port));
-                    IWin32Socket active = s;
-                    Assert.True(Until(() => active.ReceiveBufferLenght == 65536 && active.SendTimeOut == 1500));
-                    Assert.True(s.SetSocketOptions(SocketOptionLevel.Socket, new NativeCode.Linger { OnOff = 1, Time = 7 }));
-                    var linger = new NativeCode.Linger();
-                    Assert.True(s.GetSocketOption(SocketOptionLevel.Socket, ref linger));
-                    Assert.Equal(1, linger.OnOff);
-                    Assert.Equal(7, linger.Time);
-                    Assert.False(s.SetSocketOptions(SocketOptionLevel.Socket, (SocketOptionName)0x7777, 1));
-                    listener.AcceptTcpClient().Close();
-                }
-            }
-            finally
-            {
-                listener.Stop();
-            }
+                s.ReceiveBufferLenght = 65536;
+                s.SendTimeOut = 1500;
+                Assert.True(s.Connect("127.0.0.1", port));
+                IWin32Socket active = s;
+                Assert.True(Until(() => active.ReceiveBufferLenght == 65536 && active.SendTimeOut == 1500));
+                Assert.True(s.SetSocketOptions(SocketOptionLevel.Socket, new NativeCode.Linger { OnOff = 1, Time = 7 }));
+                var linger = new NativeCode.Linger();
+                Assert.True(s.GetSocketOption(SocketOptionLevel.Socket, ref linger));
+                Assert.Equal(1, linger.OnOff);
+                Assert.Equal(7, linger.Time);
+                Assert.False(s.SetSocketOptions(SocketOptionLevel.Socket, (SocketOptionName)0x7777, 1));
+                listener.AcceptTcpClient().Close();
+            });
         }
     }
 }
