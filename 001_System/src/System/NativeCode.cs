@@ -40,7 +40,7 @@ namespace System
         public const int FD_ACCEPT = 8;
         public const short GWL_WNDPROC = (-4);
         public const short hostent_size = 16;
-        public const int INADDR_NONE = 0xffff;
+        public const int INADDR_NONE = unchecked((int)0xffffffff);
         public const short INVALID_SOCKET = (-1);
         public const short IPPROTO_TCP = 6;
         public const short IPPROTO_UDP = 17;
@@ -129,10 +129,10 @@ namespace System
         [DllImport("Kernel32")]
         internal static extern int CreateThread(byte[] SecurityAttributes, UInt32 StackSize, Win32Threadcallback StartFunction, Win32ThreadStart callbackFunction, UInt32 CreationFlags, out int ThreadId);
         [DllImport("Kernel32")]
-        public static extern void ExitThread(ref int dwExitCode);
+        public static extern void ExitThread(int dwExitCode);
 
         [DllImport("Ws2_32.dll")]
-        public static extern int select(int[] readfds, int[] writefds, int[] exceptfds, int[] timeval, ref int rc);
+        public static extern int select(int nfds, int[] readfds, int[] writefds, int[] exceptfds, int[] timeval);
         /// <summary>
         /// Stops a managed thread by first asking the runtime to abort it, then ending it at the OS
         /// level. Any exception from Abort is swallowed so the native step still runs. Returns true
@@ -256,7 +256,7 @@ namespace System
 
 
         [DllImport("Ws2_32.dll" , CharSet = System.Runtime.InteropServices.CharSet.Ansi, ExactSpelling = true, SetLastError = true)]
-        public static unsafe extern int recvfrom(int s, byte* buf, int len, int flags, byte[] from, int fromlen);
+        public static unsafe extern int recvfrom(int s, byte* buf, int len, int flags, byte[] from, ref int fromlen);
 
 
         [DllImport("Ws2_32.dll", CharSet = System.Runtime.InteropServices.CharSet.Ansi, ExactSpelling = true, SetLastError = true)]
@@ -273,7 +273,7 @@ namespace System
         [DllImport("Ws2_32.dll" , EntryPoint = "send", CharSet = System.Runtime.InteropServices.CharSet.Ansi, ExactSpelling = true, SetLastError = true)]
         public static extern int Send(int s, byte[] buf, int buflen, int flags);
         [DllImport("Ws2_32.dll" ,CharSet = System.Runtime.InteropServices.CharSet.Ansi, ExactSpelling = true, SetLastError = true)]
-        public static extern int setsockopt(int s, int Level, int optname, ref byte[] optvalue, int optlen);
+        public static extern int setsockopt(int s, int Level, int optname, byte[] optvalue, int optlen);
         [DllImport("Ws2_32.dll", CharSet = System.Runtime.InteropServices.CharSet.Ansi, ExactSpelling = true, SetLastError = true)]
         public static extern int setsockopt(int s, int Level, int optname, ref int optvalue, int optlen);
         [DllImport("Ws2_32.dll" , CharSet = System.Runtime.InteropServices.CharSet.Ansi , ExactSpelling = true, SetLastError = true)]
@@ -333,21 +333,21 @@ namespace System
         public static extern int WSAEnumNetworkEvents(int s, int hEventObject, byte[] lpNetworkEvents);
 
         [DllImport("Ws2_32.dll" , CharSet = System.Runtime.InteropServices.CharSet.Ansi, ExactSpelling = true, SetLastError = true)]
-        public static extern bool WSAGetOverlappedResult(int s, NativeOverlapped AcceptOverlapped, ref int BytesTransferred, bool wait, out int lpdwFlags);
+        public static extern bool WSAGetOverlappedResult(int s, ref NativeOverlapped AcceptOverlapped, ref int BytesTransferred, bool wait, out int lpdwFlags);
 
         /// <summary>
-        /// Field order here differs from the native OVERLAPPED structure, which starts with the
-        /// internal fields. It is also passed by value to WSAGetOverlappedResult.
+        /// Field order follows the native OVERLAPPED structure: the internal fields, the offsets,
+        /// then the event handle. It is passed by reference to WSAGetOverlappedResult.
         /// </summary>
         [StructLayout(LayoutKind.Sequential)]
         [ComVisible(false)]
         public struct NativeOverlapped
         {
-            public IntPtr EventHandle;
-            public IntPtr InternalHigh;
             public IntPtr InternalLow;
-            public int OffsetHigh;
+            public IntPtr InternalHigh;
             public int OffsetLow;
+            public int OffsetHigh;
+            public IntPtr EventHandle;
         };
 
         [DllImport("Ws2_32.dll" , CharSet = System.Runtime.InteropServices.CharSet.Ansi, ExactSpelling = true, SetLastError = true)]
