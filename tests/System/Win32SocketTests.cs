@@ -48,6 +48,9 @@ namespace Tests.System
                 Assert.True(server.IsServer);
                 Assert.Equal(Win32SocketState.Listening, server.State);
                 int port = ((IPEndPoint)server.LocalIp).Port;
+                bool? sentToNone = null;
+                server.SendAsync("nobody", (s, ok) => sentToNone = ok);
+                Assert.True(Until(() => sentToNone == false), "no client to send to");
 
                 var aStates = new ConcurrentQueue<Win32SocketState>();
                 a.StateChanged += (s, st) => aStates.Enqueue(st);
@@ -124,6 +127,14 @@ namespace Tests.System
                     st.Write(rest, 0, rest.Length);
                     Assert.True(Until(() => got.Count == 2));
                     Assert.Equal(new[] { "hello", "world!" }, got);
+                    // A whole frame with a wrong stop marker is dropped, and the next frame is read with its own length.
+                    var broken = s.DataProtocol.Serialize(Ascii("lost"));
+                    broken[broken.Length - 1] = 0;
+                    st.Write(broken, 0, broken.Length);
+                    Thread.Sleep(200);
+                    st.Write(two, 0, two.Length);
+                    Assert.True(Until(() => got.Count == 3));
+                    Assert.Equal("world!", got.Last());
 
                     Assert.True(s.Send(Ascii("ok")));
                     var wire = new byte[9];
@@ -162,6 +173,8 @@ namespace Tests.System
                 Assert.True(s.Connect("127.0.0.1", port));
                 IWin32Socket active = s;
                 Assert.True(Until(() => active.ReceiveBufferLenght == 65536 && active.SendTimeOut == 1500));
+                Assert.True(s.SetSocketOptions(SocketOptionLevel.Socket, SocketOptionName.SendBuffer, BitConverter.GetBytes(32768)));
+                Assert.Equal(32768, active.SendBufferLenght);
                 Assert.True(s.SetSocketOptions(SocketOptionLevel.Socket, new NativeCode.Linger { OnOff = 1, Time = 7 }));
                 var linger = new NativeCode.Linger();
                 Assert.True(s.GetSocketOption(SocketOptionLevel.Socket, ref linger));

@@ -256,6 +256,8 @@ namespace System.Net.Sockets
                 offset = 0;
             }
             int cursor = 0;
+            if (totalSent == 0)
+                return true;
             // The buffer is pinned for the whole loop so the native send sees a stable address.
             fixed (byte* buf = &m_data[offset])
             {
@@ -333,16 +335,17 @@ namespace System.Net.Sockets
         {
             Win32AsyncSendHandler asynSendProcess = new Win32AsyncSendHandler(AsyncSend);
             // Runs on a thread-pool thread through the delegate's BeginInvoke. No EndInvoke is
-            // ever called.
+            // ever called, so AsyncSend reports a failed or throwing send to the callback itself.
             asynSendProcess.BeginInvoke(this, callback, data, null, null);
 
         }
         void AsyncSend(IWin32Socket sender, Win32SocketSendHandler callback, byte[] m_data)
         {
-            // The callback always gets true, whatever Send returned.
-            this.Send(m_data);
+            // The callback gets what Send returned, or false when it threw.
+            bool sent;
+            try { sent = this.Send(m_data); } catch (Exception) { sent = false; }
             if(callback != null)
-                callback(this, true);
+                callback(this, sent);
         }
         #region GetterSetters
         /// <summary>
@@ -353,9 +356,8 @@ namespace System.Net.Sockets
         /// <param name="optionValue">A null byte array to set.</param>
         public bool SetSocketOptions(SocketOptionLevel optionLevel, SocketOptionName optionName, byte[] optionValue)
         {
-            // The length is 0 for a null array. Because the array is passed by ref, native code
-            // sees the address of the reference and not the array bytes.
-            return NativeCode.setsockopt(Handle, (int)optionLevel, (int)optionName, ref optionValue, optionValue != null ? optionValue.Length : 0) == 0;
+            // The length is 0 for a null array. Native code sees the array bytes.
+            return NativeCode.setsockopt(Handle, (int)optionLevel, (int)optionName, optionValue, optionValue != null ? optionValue.Length : 0) == 0;
 
         }
 

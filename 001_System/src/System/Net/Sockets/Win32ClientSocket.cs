@@ -74,7 +74,7 @@ namespace System.Net.Sockets
 				return false;
 			}
 
-            if ((m_socketHandle = NativeCode.socket((int)AddressFamily.InterNetwork, Convert.ToInt32(m_owner.m_socketType), Convert.ToInt32(m_owner.m_option))) == 0)
+            if ((m_socketHandle = NativeCode.socket((int)AddressFamily.InterNetwork, Convert.ToInt32(m_owner.m_socketType), Convert.ToInt32(m_owner.m_option))) == NativeCode.INVALID_SOCKET)
 			{
 				mErrorCode = NativeCode.WSAGetLastError();
 				m_owner.WIN32_Error(this, (SocketError)mErrorCode);
@@ -243,7 +243,9 @@ namespace System.Net.Sockets
 			bool Cancel = false;
 			byte[] hNetworkEvents = new byte[50];
 		
-			m_hConnectionEvent = NativeCode.WSACreateEvent();
+			// The event of this connection is closed when the loop ends, even if a reconnect has
+			// already put a new one in the field.
+			int hConnectionEvent = m_hConnectionEvent = NativeCode.WSACreateEvent();
 		
 			if (m_hConnectionEvent == 0)
 				return;
@@ -354,6 +356,7 @@ namespace System.Net.Sockets
 							if(mBufferSize==0)break;
 							byte[] Buffer = new byte[mBufferSize];
 							mBufferSize = Receive(Buffer,0,mBufferSize);
+							if(mBufferSize==-1)break;
 
 							// recv may return fewer bytes than asked for, so the buffer is trimmed
 							// to the count actually read.
@@ -371,6 +374,7 @@ namespace System.Net.Sockets
 				Dispose();
 			else
 				Disconnect();
+			NativeCode.WSACloseEvent(hConnectionEvent);
 		}
 
 		#region private prosedures
@@ -466,7 +470,7 @@ namespace System.Net.Sockets
 
 						if (tmpBuffer.Length >= iMinBuffer)
 						{
-							int mIndex = Win32DataProtocol.IndexOf(tmpBuffer, m_startIndex + m_TotalDataLength + 4, m_owner.DataProtocol.StopData);
+							int mIndex = Win32DataProtocol.IndexOf(tmpBuffer, m_startIndex + m_owner.DataProtocol.StartData.Length + m_TotalDataLength + 4, m_owner.DataProtocol.StopData);
 
 							if(mIndex!=-1)
 							{
@@ -499,6 +503,7 @@ namespace System.Net.Sockets
 							{
 								Array.Resize<byte>(ref tmpBuffer, 0);
 								m_TotalReceiveDataLength = 0;
+								m_TotalDataLength = 0;
 							}
 						}
 					}

@@ -96,6 +96,7 @@ namespace System.Net.Sockets
             if (retval == -1)
             {
                 this.Disconnect();
+                NativeCode.WSACloseEvent(this.m_hListenEvent);
                 return false;
             }
 
@@ -114,6 +115,7 @@ namespace System.Net.Sockets
             if (retval == -1)
             {
                 this.Disconnect();
+                NativeCode.WSACloseEvent(this.m_hListenEvent);
                 return false;
             }
 
@@ -125,6 +127,7 @@ namespace System.Net.Sockets
             if (errorCode != 0)
             {
                 this.Disconnect();
+                NativeCode.WSACloseEvent(this.m_hListenEvent);
                 return false;
             }
 
@@ -139,12 +142,13 @@ namespace System.Net.Sockets
 
             #region LISTENING SOCKET
 
-            // A backlog of -1 is passed to listen.
-            retval = NativeCode.listen(m_socketHandle, -1);
+            // The requested backlog is passed to listen; Listen(port) asks for -1.
+            retval = NativeCode.listen(m_socketHandle, this.m_maxConnection);
 
             if (retval == -1)
             {
                 this.Disconnect();
+                NativeCode.WSACloseEvent(this.m_hListenEvent);
                 return false;
             }
 
@@ -233,9 +237,12 @@ namespace System.Net.Sockets
                     // Clients, and changing the dictionary while enumerating it would throw.
                     ArrayList al = new ArrayList();
 
-                    foreach (IWin32Socket socket in this.Clients.Values)
+                    lock (this.Clients)
                     {
-                        al.Add(socket.Handle);
+                        foreach (IWin32Socket socket in this.Clients.Values)
+                        {
+                            al.Add(socket.Handle);
+                        }
                     }
 
                     while (al.Count > 0)
@@ -305,9 +312,7 @@ namespace System.Net.Sockets
                     socketEvents.iErrorCode = new Int32[10];
                     for (int i = 0; i < 10; i++)
                     {
-                        // Every slot is read from offset 4, so all ten entries hold the first
-                        // error code.
-                        socketEvents.iErrorCode[i] = Marshal.ReadInt32(new IntPtr(buffer + 4));
+                        socketEvents.iErrorCode[i] = Marshal.ReadInt32(new IntPtr(buffer + 4 + (i * 4)));
                     }
                 }
 
@@ -319,9 +324,9 @@ namespace System.Net.Sockets
 
                 if ((socketEvents.lNetworkEvents & 8) != 0)
                 {
-                    // Index 8 is the error slot checked for FD_ACCEPT. A nonzero value stops
+                    // The FD_ACCEPT_BIT slot holds the accept error. A nonzero value stops
                     // listening.
-                    if (socketEvents.iErrorCode[8] == 0)
+                    if (socketEvents.iErrorCode[NativeCode.FD_ACCEPT_BIT] == 0)
                     {
                         this.WIN32_ACCEPT();
                     }
@@ -348,6 +353,9 @@ namespace System.Net.Sockets
 
             Int32 size = ibuffer.Length;
             Int32 handle = NativeCode.accept(m_socketHandle, ibuffer, ref size);
+
+            if (handle == NativeCode.INVALID_SOCKET)
+                return;
 
             // The address length returned by accept is overwritten with the buffer size, so the
             // full serialized address is copied back.
