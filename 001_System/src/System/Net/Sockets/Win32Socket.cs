@@ -371,8 +371,8 @@ namespace System.Net.Sockets
         }
 
         /// <summary>
-        /// Same rule as Connect, with the roles swapped. The error is raised with the client socket
-        /// as sender even though the server role is the one requested.
+        /// Same rule as Connect, with the roles swapped. The error is raised with the server socket
+        /// as sender, the role that was requested.
         /// </summary>
         private bool Listen(int port, int maxConnection)
         {
@@ -387,7 +387,7 @@ namespace System.Net.Sockets
 
             else
             {
-                WIN32_Error(m_clientSocket, SocketError.OperationNotSupported);
+                WIN32_Error(m_serverSocket, SocketError.OperationNotSupported);
                 return false;
             }
         }
