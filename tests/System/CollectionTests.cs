@@ -15,6 +15,9 @@ namespace Tests.System
             Assert.Equal(2, ints.Count);
             Assert.Equal("on", ints[10]);
             Assert.Throws<KeyNotFoundException>(() => ints[0]);
+            ints[7] = "set";
+            Assert.Equal("later", ints.Add(7, "later"));
+            Assert.Equal("set", ints[7]);
 
             var names = new EMCollection<string, int>();
             names.Add("a", 1);
@@ -24,6 +27,9 @@ namespace Tests.System
             Assert.False(names.RemoveIndex(5));
             Assert.Equal(2, names[0]);
             Assert.Throws<KeyNotFoundException>(() => names["a"]);
+            names["c"] = 3;
+            names.Add("c", 4);
+            Assert.Equal(3, names["c"]);
         }
 
         [Fact]

@@ -37,6 +37,7 @@ namespace Tests.System
             Assert.Null(Protocol.CheckData(list));
             Assert.Equal(3, list.Count);
             Assert.Equal(new byte[] { 65 }, Protocol.Deserialize(new byte[] { 2, 65, 3 }));
+            Assert.Equal(new byte[] { 65 }, new Win32DataProtocol("~", "~").Deserialize(new byte[] { 126, 65, 126 }));
         }
     }
 }

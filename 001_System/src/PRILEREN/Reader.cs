@@ -113,27 +113,28 @@ namespace PRILEREN
         private void mSocket_Receive(IWin32Socket sender, byte[] m_data)
         {
             // Frames are rejected unless byte 2 holds a length between 3 and the frame size. That
-            // check keeps the payload slice below inside the array.
-            mLastData = IsCompleteFrame(m_data) ? m_data : null;
+            // check keeps the payload slice below inside the array. The frame is kept in a local,
+            // because SendData on the caller's thread may reset mLastData meanwhile.
+            byte[] lastData = mLastData = IsCompleteFrame(m_data) ? m_data : null;
 
-            if (mLastData != null && OnreceiveDataEvent != null)
+            if (lastData != null && OnreceiveDataEvent != null)
             {
-                // The payload starts at index 3 and is mLastData[2] - 3 bytes long. For example, a
+                // The payload starts at index 3 and is lastData[2] - 3 bytes long. For example, a
                 // length byte of 8 gives 5 payload bytes.
-                OnreceiveDataEvent(mComPortName, mLastData[0],  GetRange(mLastData, 3, mLastData[2] - 3));
+                OnreceiveDataEvent(mComPortName, lastData[0],  GetRange(lastData, 3, lastData[2] - 3));
             }
 
-            if (mLastData != null && OnreceiveTextEvent != null)
+            if (lastData != null && OnreceiveTextEvent != null)
             {
-                String text = Encoding.GetEncoding("iso-8859-9").GetString(this.mLastData, 3, mLastData[2] - 3);
-                OnreceiveTextEvent(mComPortName, mLastData[0], text);
+                String text = Encoding.GetEncoding("iso-8859-9").GetString(lastData, 3, lastData[2] - 3);
+                OnreceiveTextEvent(mComPortName, lastData[0], text);
             }
 
             // Only client mode has a SendData call waiting on the event. In server mode, data is
             // passed to the events and nothing else.
             if (mConnectionType == ConnectionType.Client)
             {
-                if (mLastData != null)
+                if (lastData != null)
                     mChecktimeout.Set();
             }
         }
@@ -161,24 +162,25 @@ namespace PRILEREN
             mBuffer.AddRange(receiveData);
 
 
-            this.mLastData = mDataProtocol.CheckData(mBuffer);
-            if (!IsCompleteFrame(this.mLastData))
-                this.mLastData = null;
+            byte[] lastData = mDataProtocol.CheckData(mBuffer);
+            if (!IsCompleteFrame(lastData))
+                lastData = null;
+            this.mLastData = lastData;
 
-            if (mLastData != null && OnreceiveDataEvent != null)
+            if (lastData != null && OnreceiveDataEvent != null)
             {
-                OnreceiveDataEvent(mComPortName, mLastData[0], GetRange(mLastData, 3, mLastData[2] - 3));
+                OnreceiveDataEvent(mComPortName, lastData[0], GetRange(lastData, 3, lastData[2] - 3));
             }
 
-            if (mLastData != null && OnreceiveTextEvent != null)
+            if (lastData != null && OnreceiveTextEvent != null)
             {
-                String text = Encoding.GetEncoding("iso-8859-9").GetString(this.mLastData, 3, mLastData[2] - 3);
-                OnreceiveTextEvent(mComPortName, mLastData[0], text);
+                String text = Encoding.GetEncoding("iso-8859-9").GetString(lastData, 3, lastData[2] - 3);
+                OnreceiveTextEvent(mComPortName, lastData[0], text);
             }
 
             if (mConnectionType == ConnectionType.Client)
             {
-                if (mLastData != null)
+                if (lastData != null)
                     mChecktimeout.Set();
             }
         }
@@ -228,13 +230,15 @@ namespace PRILEREN
                 mSerialPort.Open();
                 mIsReady = true;
                 mComPortName = ComPortName;
-                // Runs inside the try block. If a handler throws, OpenPort returns false and
-                // mIsReady is reset to false, even though the port is already open.
+                // Runs inside the try block. If a handler throws, OpenPort returns false, mIsReady is
+                // reset to false and the port is closed again.
                 if (OnconnectedEvent != null)
                     OnconnectedEvent(ComPortName);
             }
             catch (Exception)
             {
+                if (mSerialPort.IsOpen)
+                    mSerialPort.Close();
                 mIsReady = false;
                 return false;
             }

@@ -50,8 +50,9 @@ namespace System.Collections.Generic
 
         public virtual TValue Add(TKey key, TValue m_client)
         {
-            // A duplicate key is ignored quietly, and the value passed in is still returned.
-            if (!m_key.Contains(key))
+            // A duplicate key, also one set through an indexer, is ignored quietly, and the value
+            // passed in is still returned.
+            if (!m_list.ContainsKey(key))
             {
                 m_list.Add(key, m_client);
                 m_key.Add(key);

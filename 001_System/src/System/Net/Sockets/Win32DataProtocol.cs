@@ -150,8 +150,8 @@ namespace System.Net.Sockets
 
             if (m_start != -1)
             {
-                // The stop search begins at the start marker's position, not after it.
-                if ((m_stop = IndexOf(m_list, m_start, m_stopData)) != -1)
+                // The stop search begins after the start marker, so equal markers work too.
+                if ((m_stop = IndexOf(m_list, m_start + m_startData.Length, m_stopData)) != -1)
                 {
                     // Only the markers are located, so with SetDataLength on the returned bytes
                     // still begin with the 4-byte length field.
