@@ -37,12 +37,14 @@ namespace Raltevex.Tools
                         Credentials = new System.Net.NetworkCredential(from, password),
                         EnableSsl = useSsl
                     };
-                    client.SendMailAsync(newMsg);
+                    using (newMsg)
+                    using (client)
+                        client.Send(newMsg);
                 }
             });
         }
 
-        public static void SendContactMail(dynamic model)
+        public static Task SendContactMail(dynamic model)
         {
             var message = "{0} yeni mail alındı!";
             message = string.Format(message, model.Module);
@@ -72,7 +74,7 @@ namespace Raltevex.Tools
             </table>";
             var bodyContent = string.Format(body, DateTime.Now, Environment.MachineName, Environment.MachineName, model.Name, model.Title, model.Message);
             string[] toArr = model.ContactMails.Split(';');
-            Send(message, bodyContent, model.AttachmentPath, toArr);
+            return Send(message, bodyContent, model.AttachmentPath, toArr);
         }
 
         private static readonly string mailhost = "smtp.yandex.ru";

@@ -2,7 +2,9 @@ using System;
 using System.Dynamic;
 using System.IO;
 using System.Linq;
+using System.Net.Mail;
 using System.Threading;
+using System.Threading.Tasks;
 using Raltevex.Tools;
 using Xunit;
 
@@ -37,7 +39,7 @@ namespace Tests.Tools
         }
 
         [Fact]
-        public void SendDeliversTheHtmlMailWithItsAttachmentToEachAddress()
+        public async Task SendDeliversTheHtmlMailWithItsAttachmentToEachAddressAndFailsWithoutAServer()
         {
             string attachment = Path.Combine(work, "yoklama.csv");
             File.WriteAllText(attachment, "Ad;Giriş\nAyşe;08:01\n");
@@ -57,6 +59,9 @@ namespace Tests.Tools
                 Assert.Contains("filename=yoklama.csv", mail.Parts[1].Header("Content-Disposition"));
                 Assert.Equal(File.ReadAllBytes(attachment), mail.Parts[1].Content);
             }
+
+            smtp.Dispose();
+            await Assert.ThrowsAsync<SmtpException>(() => MailHelper.Send("Günlük yoklama", html, attachment, "mudur@okul.test"));
         }
 
         [Fact]
