@@ -45,12 +45,11 @@ namespace Updater
             {
                 if (new FileInfo(imagePath).Length > 0)
                 {
-                    FileStream fs = new FileStream(imagePath, FileMode.OpenOrCreate);
-                    Image image = Image.FromStream(fs);
-                    fs.Flush();
-                    fs.Close();
-                                        
-                    return image;
+                    using (FileStream fs = new FileStream(imagePath, FileMode.OpenOrCreate))
+                    using (Image image = Image.FromStream(fs))
+                    {
+                        return new Bitmap(image);
+                    }
                 }
                 else
                 {
