@@ -128,7 +128,16 @@ namespace Updater
             // Add event handlers.
             watcher.Created +=  
                 async (s, evnt) => {
-                    pictureBox1.Image =  GetImage(imagePath);                    
+                    MethodInvoker m = new MethodInvoker(()=> {
+                        try
+                        {
+                            pictureBox1.Image =  GetImage(imagePath);
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    });
+                    pictureBox1.Invoke(m);
             };
             watcher.Changed +=  
                 async (s, evnt) => {
@@ -145,15 +154,35 @@ namespace Updater
             };
             watcher.Deleted +=  
                  async (s, evnt) => {
-                     if (File.Exists(imagePath))
-                     {
-                         Image image = Image.FromFile(imagePath);
-                         pictureBox1.Image = new Bitmap(image);
-                         image.Dispose();
-                     }
+                     MethodInvoker m = new MethodInvoker(()=> {
+                         try
+                         {
+                             if (File.Exists(imagePath))
+                             {
+                                 Image image = Image.FromFile(imagePath);
+                                 pictureBox1.Image = new Bitmap(image);
+                                 image.Dispose();
+                             }
+                         }
+                         catch (Exception)
+                         {
+                         }
+                     });
+                     pictureBox1.Invoke(m);
              };
             watcher.Renamed += 
-                async (s, evnt) => { pictureBox1.Image = GetImage(imagePath); };
+                async (s, evnt) => {
+                    MethodInvoker m = new MethodInvoker(()=> {
+                        try
+                        {
+                            pictureBox1.Image = GetImage(imagePath);
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    });
+                    pictureBox1.Invoke(m);
+            };
             // Begin watching.
             watcher.EnableRaisingEvents = true;
         }

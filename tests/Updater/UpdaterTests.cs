@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -56,6 +58,7 @@ namespace Tests.Updater
             if (port != 0)
             {
                 psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+                psi.EnvironmentVariables["MONO_MANAGED_WATCHER"] = "1";
                 psi.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:" + port;
                 psi.EnvironmentVariables.Remove("no_proxy");
                 psi.EnvironmentVariables.Remove("NO_PROXY");
@@ -63,8 +66,8 @@ namespace Tests.Updater
             return Process.Start(psi);
         }
 
-        // Starts the server and the Updater with ModulAdi=key, waits for the Updater to exit and returns started.txt.
-        string[] Run(string key, int expectedStarts)
+        // Starts the server and the Updater with ModulAdi=key (then runs during, if given), waits for the Updater to exit and returns started.txt.
+        string[] Run(string key, int expectedStarts, Action during = null)
         {
             File.WriteAllText(Path.Combine(App, "Ayarlar.ini"), "[ClientSettings]\r\nModulAdi=" + key + "\r\n");
             using (Process server = Start(Output("stubs/UpdateServer", "UpdateServer.exe"), "\"" + Packages + "\"", work))
@@ -76,6 +79,7 @@ namespace Tests.Updater
                     int port = int.Parse(first.Result.Split(':').Last());
                     using (Process updater = Start(Path.Combine(App, "Updater.exe"), "", App, port))
                     {
+                        during?.Invoke();
                         bool exited = updater.WaitForExit(90000);
                         if (!exited) updater.Kill();
                         Assert.True(exited, "Updater did not exit");
@@ -124,6 +128,37 @@ namespace Tests.Updater
             Assert.Single(started, l => l.StartsWith("KioskWinApp.exe\t") && l.EndsWith("_KIOSKV2658473"));
             Assert.Single(started);
             Assert.All(Directory.GetFiles(App, "*.zip"), f => Assert.Equal(0, new FileInfo(f).Length));
+        }
+
+        [Fact]
+        public void BackgroundCopiedInWhileRunning_TheModuleStillStarts()
+        {
+            File.Copy(ModuleProgram, Path.Combine(App, "KioskWinApp.exe"));
+            Package("Kiosk Modülü V2", "KioskWinApp.exe");
+            byte[] jpg;
+            using (var bitmap = new Bitmap(592, 303))
+            using (var m = new MemoryStream())
+            {
+                bitmap.Save(m, ImageFormat.Jpeg);
+                jpg = m.ToArray();
+            }
+
+            string[] started = Run("KIOSKV2", 1, () =>
+            {
+                string files = Path.Combine(App, "files");
+                for (int i = 0; i < 100 && !Directory.Exists(files); i++) Thread.Sleep(100);
+                Thread.Sleep(500);
+                // copied in two parts: the watcher sees the file while only its header is written
+                using (FileStream f = File.Create(Path.Combine(files, "background.jpg")))
+                {
+                    f.Write(jpg, 0, 100);
+                    f.Flush();
+                    Thread.Sleep(1500);
+                    f.Write(jpg, 100, jpg.Length - 100);
+                }
+            });
+
+            Assert.Single(started, l => l.StartsWith("KioskWinApp.exe\t") && l.EndsWith("_KIOSKV2658473"));
         }
     }
 }
