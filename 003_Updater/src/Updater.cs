@@ -529,10 +529,10 @@ namespace Updater
             {
 
                 moduleName = _iniislem.oku("ClientSettings", "ModulAdi");
-                #region ULakServerAcilsinMi
+                #region ULakServerKapatilsinMi
                 if (moduleName == "SERVER")
                 {
-                    ModulBaslat(1000, moduleName);
+                    ModulKapat(moduleName);
                 }
                 #endregion
                 #region Solveren Sinif Haricinde ModuleUpdateChecker kapatilacak

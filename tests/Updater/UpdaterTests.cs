@@ -131,6 +131,16 @@ namespace Tests.Updater
         }
 
         [Fact]
+        public void UpToDateServer_IsStartedOnce()
+        {
+            File.Copy(ModuleProgram, Path.Combine(App, "SignalRServer.exe"));
+
+            string[] started = Run("SERVER", 1);
+
+            Assert.Equal(new[] { "SignalRServer.exe\t" }, started);
+        }
+
+        [Fact]
         public void BackgroundCopiedInWhileRunning_TheModuleStillStarts()
         {
             File.Copy(ModuleProgram, Path.Combine(App, "KioskWinApp.exe"));
