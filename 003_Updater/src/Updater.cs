@@ -597,20 +597,26 @@ namespace Updater
                 {
                     try
                     {
-                        using (var archive = new Archive(fs))
+                        try
                         {
-                            archive.ExtractToDirectory(AppDomain.CurrentDomain.BaseDirectory);
+                            using (var archive = new Archive(fs))
+                            {
+                                archive.ExtractToDirectory(AppDomain.CurrentDomain.BaseDirectory);
+                            }
+                        }
+                        catch (InvalidDataException)
+                        {
+                            using (var archive = new Aspose.Zip.Rar.RarArchive(downloadFilePath))
+                            {
+                                archive.ExtractToDirectory(AppDomain.CurrentDomain.BaseDirectory);
+                            }
                         }
                     }
-                    catch (InvalidDataException)
+                    catch (Exception exc)
                     {
-                        using (var archive = new Aspose.Zip.Rar.RarArchive(downloadFilePath))
-                        {
-                            archive.ExtractToDirectory(AppDomain.CurrentDomain.BaseDirectory);
-                        }
-                    }
-                    catch (Exception)
-                    {
+                        ChanceProgressLabel(exc.Message);
+                        indirmeIslemiBitti = true;
+                        return;
                     }
                 }
                 System.IO.File.Delete(downloadFilePath);

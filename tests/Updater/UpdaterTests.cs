@@ -131,6 +131,26 @@ namespace Tests.Updater
         }
 
         [Fact]
+        public void DamagedPackage_IsNotTakenForAnUpdateAndTheModuleStarts()
+        {
+            File.Copy(ModuleProgram, Path.Combine(App, "KioskWinApp.exe"));
+            string zip = Path.Combine(Packages, "Kiosk Modülü V2.zip");
+            using (ZipArchive archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+            {
+                using (StreamWriter w = new StreamWriter(archive.CreateEntry("readme.txt").Open())) w.Write(new string('x', 1000));
+                archive.CreateEntryFromFile(Output("stubs/UpdateServer", "UpdateServer.exe"), "KioskWinApp.exe");
+            }
+            byte[] bytes = File.ReadAllBytes(zip);
+            bytes[30 + BitConverter.ToUInt16(bytes, 26) + BitConverter.ToUInt16(bytes, 28)] = 0xFF; // readme.txt's data, first in the zip
+            File.WriteAllBytes(zip, bytes);
+
+            string[] started = Run("KIOSKV2", 1);
+
+            Assert.Single(started, l => l.StartsWith("KioskWinApp.exe\t") && l.EndsWith("_KIOSKV2658473"));
+            Assert.Equal(File.ReadAllBytes(ModuleProgram), File.ReadAllBytes(Path.Combine(App, "KioskWinApp.exe")));
+        }
+
+        [Fact]
         public void UpToDateServer_IsStartedOnce()
         {
             File.Copy(ModuleProgram, Path.Combine(App, "SignalRServer.exe"));
