@@ -244,7 +244,7 @@ namespace Updater
         private void Launcher_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
 
-            if(File.ReadAllBytes(downloadFilePath).Length > 1)
+            if(e.Error == null && File.ReadAllBytes(downloadFilePath).Length > 1)
             {
                 ChanceProgressLabel("Çalışan uygulamalar kontrol ediliyor..");
                 Process[] runningApplications = Process.GetProcesses();
@@ -580,7 +580,7 @@ namespace Updater
         [Obsolete]
         private async void Module_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
-            if (File.ReadAllBytes(downloadFilePath).Length > 1)
+            if (e.Error == null && File.ReadAllBytes(downloadFilePath).Length > 1)
             {
                 #region Exe kapat
                 string _modulIsmi = _iniislem.oku("ClientSettings", "ModulAdi");
