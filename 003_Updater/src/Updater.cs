@@ -233,7 +233,7 @@ namespace Updater
             string adikapta = "";
             double bytesIn = double.Parse(e.BytesReceived.ToString());
             double totalBytes = double.Parse(e.TotalBytesToReceive.ToString());
-            double percentage = bytesIn / totalBytes * 100;
+            double percentage = totalBytes > 0 ? bytesIn / totalBytes * 100 : 0;
             adikapta = string.Format("İndirilen : %{0} - {1} / {2}", int.Parse(Math.Truncate(percentage).ToString()),SizeSuffix((e.BytesReceived),1),SizeSuffix(e.TotalBytesToReceive, 1));
             ChanceProgressLabel(adikapta);
             ChanceProgressbarValue(int.Parse(Math.Truncate(percentage).ToString()));
@@ -571,7 +571,7 @@ namespace Updater
         {
             double bytesIn = double.Parse(e.BytesReceived.ToString());
             double totalBytes = double.Parse(e.TotalBytesToReceive.ToString());
-            double percentage = bytesIn / totalBytes * 100;
+            double percentage = totalBytes > 0 ? bytesIn / totalBytes * 100 : 0;
 
             ChanceProgressLabel(string.Format("İndirilen : %{0} - {1} / {2}", int.Parse(Math.Truncate(percentage).ToString()),SizeSuffix(e.BytesReceived, 1),SizeSuffix(e.TotalBytesToReceive,1)));
             ChanceProgressbarValue(int.Parse(Math.Truncate(percentage).ToString()));
