@@ -286,9 +286,9 @@ namespace System.Net.Sockets
                         m_LastComminicationTime = DateTime.Now;
 					}
 
-					// 258 is the wait's timeout result; with nothing signalled there are no
-					// network events to read.
-					if (iWaitResult == 258)
+					// On the wait's timeout nothing is signalled, so there are no network events
+					// to read.
+					if (iWaitResult == NativeCode.WSA_WAIT_TIMEOUT)
 					{
 						Thread.Sleep(100);
 						continue;
@@ -320,9 +320,9 @@ namespace System.Net.Sockets
 				if ((stNetworkEvents.lNetworkEvents & (int)NativeCode.NetEvent.Connect ) > 0)
 				{
 					m_LastComminicationTime = DateTime.Now;
-					// Slot 4 holds the connect error code and slot 0 the read error code; a
-					// non-zero code ends the loop.
-					if(stNetworkEvents.iErrorCode[4] == 0)
+					// The FD_CONNECT_BIT slot holds the connect error code and the FD_READ_BIT
+					// slot the read error code; a non-zero code ends the loop.
+					if(stNetworkEvents.iErrorCode[NativeCode.FD_CONNECT_BIT] == 0)
 					{
 						if (!IsRemote && m_State != Win32SocketState.Connected)
 						{
@@ -345,13 +345,13 @@ namespace System.Net.Sockets
 				{
 					m_LastComminicationTime = DateTime.Now;
 
-					if (stNetworkEvents.iErrorCode[0] == 0)
+					if (stNetworkEvents.iErrorCode[NativeCode.FD_READ_BIT] == 0)
 					{
 						int mBufferSize=0;
 
 						// Reads as many bytes as the socket reports waiting, repeating until it
 						// reports zero or the query fails.
-						while((AsyncSelectResult = NativeCode.ioctlsocket(m_socketHandle,1074030207, &mBufferSize))!=-1)
+						while((AsyncSelectResult = NativeCode.ioctlsocket(m_socketHandle,NativeCode.FIONREAD, &mBufferSize))!=-1)
 						{
 							if(mBufferSize==0)break;
 							byte[] Buffer = new byte[mBufferSize];

@@ -71,9 +71,8 @@ namespace System.Net.Sockets
                 return false;
             }
 
-            // Arguments are 2, 1 and 6 (AF_INET, SOCK_STREAM, IPPROTO_TCP), giving an IPv4 TCP
-            // socket.
-            if ((m_socketHandle = NativeCode.socket(2, 1, 6)) <= 0)
+            // An IPv4 TCP socket.
+            if ((m_socketHandle = NativeCode.socket(NativeCode.AF_INET, NativeCode.SOCK_STREAM, NativeCode.IPPROTO_TCP)) <= 0)
             {
                 this.m_owner.WIN32_StateChanged(this, Win32SocketState.NotCreated, ref m_result);
                 return false;
@@ -89,9 +88,9 @@ namespace System.Net.Sockets
                 return false;
             }
 
-            // Mask 8 is FD_ACCEPT: the event is signalled only for incoming connections.
+            // With FD_ACCEPT the event is signalled only for incoming connections.
             // WSAEventSelect also puts the socket in non-blocking mode.
-            Int32 retval = NativeCode.WSAEventSelect(this.m_socketHandle, this.m_hListenEvent, 8);
+            Int32 retval = NativeCode.WSAEventSelect(this.m_socketHandle, this.m_hListenEvent, NativeCode.FD_ACCEPT);
 
             if (retval == -1)
             {
@@ -292,8 +291,7 @@ namespace System.Net.Sockets
                 Thread.Sleep(100);
                 Int32 retval = NativeCode.WSAWaitForMultipleEvents(1, new Int32[1] { this.m_hListenEvent }, false, 5000, false);
 
-                // WSA WAIT TIMEOUT 
-                if (retval == 258)
+                if (retval == NativeCode.WSA_WAIT_TIMEOUT)
                 {
                     Thread.Sleep(100);
                     continue;
@@ -316,13 +314,13 @@ namespace System.Net.Sockets
                     }
                 }
 
-                // Bit 32 is FD_CLOSE, which ends the accept loop.
-                if ((socketEvents.lNetworkEvents & 32) != 0)
+                // FD_CLOSE ends the accept loop.
+                if ((socketEvents.lNetworkEvents & NativeCode.FD_CLOSE) != 0)
                 {
                     break;
                 }
 
-                if ((socketEvents.lNetworkEvents & 8) != 0)
+                if ((socketEvents.lNetworkEvents & NativeCode.FD_ACCEPT) != 0)
                 {
                     // The FD_ACCEPT_BIT slot holds the accept error. A nonzero value stops
                     // listening.
