@@ -392,7 +392,7 @@ namespace PRILEREN
             _bytes[0] = 0x02; //Start Flag
             _bytes[1] = 0xFF; //Broadcast Reader Id
 
-            _bytes[2] = System.Convert.ToByte(ReaderId); //Reader ID
+            _bytes[2] = ReaderId; //Reader ID
             _bytes[3] = System.Convert.ToByte(data.Length + 3);   //Data Length
             System.Array.Copy(data, 0, _bytes, 4, data.Length);    //Data Array
             _bytes[7 + data.Length - 3] = a;

@@ -11,8 +11,8 @@ namespace System.Collections.Generic
     [ComVisible(false)]
     public class EMCollection<TKey, TValue>
     {
-        private List<TKey> m_key = new List<TKey>();
-        private Dictionary<TKey, TValue> m_list = new Dictionary<TKey, TValue>();
+        private List<TKey> m_keys = new List<TKey>();
+        private Dictionary<TKey, TValue> m_dictionary = new Dictionary<TKey, TValue>();
         public TValue this[int index]
         {
             get
@@ -20,16 +20,16 @@ namespace System.Collections.Generic
                 // When the key type is int, the index is used as the key itself and not as a
                 // position. A missing key throws KeyNotFoundException.
                 if (typeof(TKey) == typeof(int))
-                    return m_list[(TKey)Convert.ChangeType(index, typeof(TKey))];
+                    return m_dictionary[(TKey)Convert.ChangeType(index, typeof(TKey))];
                 else
-                    return m_list[m_key[index]];
+                    return m_dictionary[m_keys[index]];
             }
             set
             {
                 if (typeof(TKey) == typeof(int))
-                    m_list[(TKey)Convert.ChangeType(index, typeof(TKey))] = value;
+                    m_dictionary[(TKey)Convert.ChangeType(index, typeof(TKey))] = value;
                 else
-                    m_list[m_key[index]] = value;
+                    m_dictionary[m_keys[index]] = value;
             }
         }
 
@@ -37,67 +37,67 @@ namespace System.Collections.Generic
         {
             get
             {
-                return m_list[key];
+                return m_dictionary[key];
             }
             set
             {
                 // Setting a new key through this indexer adds it to the dictionary but not to the
                 // key list, so positional access won't see it.
-                m_list[key] = value;
+                m_dictionary[key] = value;
             }
 
         }
 
-        public virtual TValue Add(TKey key, TValue m_client)
+        public virtual TValue Add(TKey key, TValue value)
         {
             // A duplicate key, also one set through an indexer, is ignored quietly, and the value
             // passed in is still returned.
-            if (!m_list.ContainsKey(key))
+            if (!m_dictionary.ContainsKey(key))
             {
-                m_list.Add(key, m_client);
-                m_key.Add(key);
+                m_dictionary.Add(key, value);
+                m_keys.Add(key);
             }
-            return m_client;
+            return value;
         }
         public bool ContainsKey(TKey key)
         {
-            return m_list.ContainsKey(key);
+            return m_dictionary.ContainsKey(key);
         }
 
         public void Clear()
         {
-            m_list.Clear();
-            m_key.Clear();
+            m_dictionary.Clear();
+            m_keys.Clear();
         }
         public bool ContainsValue(TValue value)
         {
-            return m_list.ContainsValue(value);
+            return m_dictionary.ContainsValue(value);
         }
         public bool Remove(TKey key)
         {
-            m_key.Remove(key);
-            return m_list.Remove(key);
+            m_keys.Remove(key);
+            return m_dictionary.Remove(key);
         }
 
-        public virtual bool RemoveIndex(int value)
+        public virtual bool RemoveIndex(int index)
         {
             // A negative index is not caught here. RemoveAt throws for it.
-            if (m_key.Count <= value)
+            if (m_keys.Count <= index)
                 return false;
-            m_list.Remove(m_key[value]);
-            m_key.RemoveAt(value);
+            m_dictionary.Remove(m_keys[index]);
+            m_keys.RemoveAt(index);
             return true;
 
         }
         /// <summary>
         /// Total Count in Collection
         /// </summary>
-        public int Count { get { return m_list.Count; } }
+        public int Count { get { return m_dictionary.Count; } }
 
         /// <summary>
         /// Dictionary collection values
         /// </summary>
-        public Dictionary<TKey, TValue>.ValueCollection Values { get { return m_list.Values; } }
+        public Dictionary<TKey, TValue>.ValueCollection Values { get { return m_dictionary.Values; } }
 
 
     }

@@ -83,11 +83,11 @@ namespace System.Net.Sockets
 
 			// The remote address buffer is reused by getsockname below, so after a successful
 			// connect it holds the local address.
-			SocketAddress localEndPoint = m_remoteIp.Serialize();
-			mSocketAddress = new byte[localEndPoint.Size];
+			SocketAddress socketAddress = m_remoteIp.Serialize();
+			mSocketAddress = new byte[socketAddress.Size];
 
-			for (int i = 0; i < localEndPoint.Size; i++)
-				mSocketAddress[i] = localEndPoint[i];
+			for (int i = 0; i < socketAddress.Size; i++)
+				mSocketAddress[i] = socketAddress[i];
 
 			NativeCode.WSASetLastError(0);
 			m_owner.WIN32_StateChanged(this, Win32SocketState.Connecting, ref Cancel);
@@ -107,13 +107,13 @@ namespace System.Net.Sockets
 				return false;
 			}
 
-			int LocalSeparator = mSocketAddress.Length;
+			int addressLength = mSocketAddress.Length;
 			
 			NativeCode.WSASetLastError(0);
-			CheckResult = NativeCode.getsockname(m_socketHandle, mSocketAddress, ref LocalSeparator);
+			CheckResult = NativeCode.getsockname(m_socketHandle, mSocketAddress, ref addressLength);
 		
 			for (int i = 0; i < mSocketAddress.Length; i++)
-				localEndPoint[i] = mSocketAddress[i];
+				socketAddress[i] = mSocketAddress[i];
 
 			if (CheckResult != 0)
 			{
@@ -124,7 +124,7 @@ namespace System.Net.Sockets
 				return false;
 			}
 
-			m_localIp = m_remoteIp.Create(localEndPoint);
+			m_localIp = m_remoteIp.Create(socketAddress);
 
 			// Sockets marked remote report Connected later, from WIN32_ACCEPT, after the Accept
 			// state has been offered for cancelling.
@@ -166,9 +166,9 @@ namespace System.Net.Sockets
 			{
                 NativeCode.CancelIo(m_socketHandle);
               
-				int ker = NativeCode.closesocket(m_socketHandle);
+				int closeResult = NativeCode.closesocket(m_socketHandle);
 				
-				if (ker == 0)
+				if (closeResult == 0)
 				{
 					m_socketHandle = -1;
                     NativeCode.SetEvent(m_hConnectionEvent);
@@ -258,7 +258,7 @@ namespace System.Net.Sockets
 			lingerOption.OnOff = 1;
 			lingerOption.Time = 5;
 
-			Win32SocketHandler cA = new Win32SocketHandler(WIN32_ACCEPT);
+			Win32SocketHandler acceptHandler = new Win32SocketHandler(WIN32_ACCEPT);
 
 			SendBufferLenght = m_owner.SendBufferLenght;
 			ReceiveBufferLenght = m_owner.ReceiveBufferLenght;
@@ -267,7 +267,7 @@ namespace System.Net.Sockets
 
 			m_LastComminicationTime = DateTime.Now;
 			if (IsRemote)
-				cA.BeginInvoke(this, null, null);
+				acceptHandler.BeginInvoke(this, null, null);
 
 			while (!IsDisposed)
 			{
@@ -439,17 +439,17 @@ namespace System.Net.Sockets
 				{
 					if (m_TotalDataLength == 0)
 					{
-						int BasPos =m_startIndex+ m_owner.DataProtocol.StartData.Length + 4;
+						int payloadIndex =m_startIndex+ m_owner.DataProtocol.StartData.Length + 4;
 						
-						if (tmpBuffer.Length > BasPos)
+						if (tmpBuffer.Length > payloadIndex)
 						{
-							Byte[] BuffersIndex =new byte[4];
-							Array.Copy(tmpBuffer, m_startIndex + m_owner.DataProtocol.StartData.Length, BuffersIndex, 0, 4);
+							Byte[] lengthBytes =new byte[4];
+							Array.Copy(tmpBuffer, m_startIndex + m_owner.DataProtocol.StartData.Length, lengthBytes, 0, 4);
 							unsafe
 							{
-								fixed(Byte *Ptrt = BuffersIndex)
+								fixed(Byte *pLength = lengthBytes)
 								{
-									m_TotalDataLength = (int)(*((int *)Ptrt));
+									m_TotalDataLength = *((int *)pLength);
 								}
 							}
 

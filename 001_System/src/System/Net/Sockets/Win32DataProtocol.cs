@@ -218,7 +218,7 @@ namespace System.Net.Sockets
                     if (m_list.Length <= m_p + m_r)
                         return -1;
 
-                    if ((Byte)m_list[m_p + m_r] != m_data[m_r])
+                    if (m_list[m_p + m_r] != m_data[m_r])
                     {
                         m_r = 0;
                         break;

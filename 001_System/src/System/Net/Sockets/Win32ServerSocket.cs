@@ -54,7 +54,7 @@ namespace System.Net.Sockets
                 return false;
             }
 
-            Boolean m_result = false;
+            Boolean cancel = false;
 
             this.m_maxConnection = maxConnection;
             this.m_port = port;
@@ -74,11 +74,11 @@ namespace System.Net.Sockets
             // An IPv4 TCP socket.
             if ((m_socketHandle = NativeCode.socket(NativeCode.AF_INET, NativeCode.SOCK_STREAM, NativeCode.IPPROTO_TCP)) <= 0)
             {
-                this.m_owner.WIN32_StateChanged(this, Win32SocketState.NotCreated, ref m_result);
+                this.m_owner.WIN32_StateChanged(this, Win32SocketState.NotCreated, ref cancel);
                 return false;
             }
 
-            this.m_owner.WIN32_StateChanged(this, Win32SocketState.BindingSocket, ref m_result);
+            this.m_owner.WIN32_StateChanged(this, Win32SocketState.BindingSocket, ref cancel);
 
             #endregion CREATE SOCKET
 
@@ -153,8 +153,8 @@ namespace System.Net.Sockets
 
             #endregion LISTENING SOCKET
 
-            m_result = false;
-            this.m_owner.WIN32_StateChanged(this, Win32SocketState.Listening, ref m_result);
+            cancel = false;
+            this.m_owner.WIN32_StateChanged(this, Win32SocketState.Listening, ref cancel);
 
             // The accept loop runs on a pool thread. The short sleep gives it time to start
             // waiting before Listen returns.
@@ -215,7 +215,7 @@ namespace System.Net.Sockets
 
         public override Boolean Disconnect()
         {
-            Boolean m_result = false;
+            Boolean cancel = false;
 
             if (this.m_socketHandle > 0)
             {
@@ -230,24 +230,24 @@ namespace System.Net.Sockets
                     this.m_socketHandle = -1;
                     NativeCode.SetEvent(this.m_hListenEvent);
 
-                    this.m_owner.WIN32_StateChanged(this, Win32SocketState.NotListening, ref m_result);
+                    this.m_owner.WIN32_StateChanged(this, Win32SocketState.NotListening, ref cancel);
 
                     // Handles are copied first because Dispose on a client may remove it from
                     // Clients, and changing the dictionary while enumerating it would throw.
-                    ArrayList al = new ArrayList();
+                    ArrayList handles = new ArrayList();
 
                     lock (this.Clients)
                     {
                         foreach (IWin32Socket socket in this.Clients.Values)
                         {
-                            al.Add(socket.Handle);
+                            handles.Add(socket.Handle);
                         }
                     }
 
-                    while (al.Count > 0)
+                    while (handles.Count > 0)
                     {
-                        this.Clients[(Int32)al[0]].Dispose();
-                        al.RemoveAt(0);
+                        this.Clients[(Int32)handles[0]].Dispose();
+                        handles.RemoveAt(0);
                     }
 
                     return true;
