@@ -7,9 +7,7 @@ namespace Raltevex.Tools
     {
         public string Sifrele(string sifrelenecekMetin)
         {
-            string sifrelemeDegeri = sifrelenecekMetin;
-
-            string sifrelenmisMetin = Base64Encode(sifrelemeDegeri); //1.sifreleme
+            string sifrelenmisMetin = Base64Encode(sifrelenecekMetin); //1.sifreleme
 
             string anahtar = Base64Encode("CRYPTO_KEY_PLACEHOLDER"); //2.sifreleme
             string anahtarliSifreMetni = Base64Encode(sifrelenmisMetin + anahtar);

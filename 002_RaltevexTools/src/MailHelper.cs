@@ -12,14 +12,9 @@ namespace Raltevex.Tools
             {
                 foreach (var mail in to)
                 {
-                    var host = mailhost;
-                    var port = mailPort;
-                    var useSsl = mailUseSsl;
-                    var from = mailFrom;
-                    var password = mailPassword;
                     MailMessage newMsg = new MailMessage
                    {
-                       From = new MailAddress(from),
+                       From = new MailAddress(mailFrom),
                    };
                     newMsg.To.Add(mail);
                     newMsg.Subject = subject;
@@ -31,11 +26,11 @@ namespace Raltevex.Tools
                         newMsg.Attachments.Add(new Attachment(attachmentPath));
                     }
 
-                    SmtpClient client = new SmtpClient(host, port)
+                    SmtpClient client = new SmtpClient(mailhost, mailPort)
                     {
                         UseDefaultCredentials = false,
-                        Credentials = new System.Net.NetworkCredential(from, password),
-                        EnableSsl = useSsl
+                        Credentials = new System.Net.NetworkCredential(mailFrom, mailPassword),
+                        EnableSsl = mailUseSsl
                     };
                     using (newMsg)
                     using (client)
