@@ -213,7 +213,7 @@ namespace Updater
             downloadFilePath = "";
             string appVersion = FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetEntryAssembly().Location).FileVersion;
 
-            lblVersion.Text = appVersion.ToString();
+            lblVersion.Text = appVersion;
             string dosyaYolu = url + "version/kontrol?modulAdi=launcher&version=" + appVersion;
             WebClient client = new WebClient();
             client.Encoding = System.Text.Encoding.UTF8;
@@ -223,20 +223,18 @@ namespace Updater
             downloadFilePath = AppDomain.CurrentDomain.BaseDirectory + fileGuidName + ".zip";
 
             client.DownloadFileAsync(new Uri(dosyaYolu), downloadFilePath);
-            ChanceProgressLabel("Güncelleme Kontrol Ediliyor..");
+            ChangeProgressLabel("Güncelleme Kontrol Ediliyor..");
             Size = new Size(592, 336);
         }
 
         
         private void Launcher_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            string adikapta = "";
-            double bytesIn = double.Parse(e.BytesReceived.ToString());
-            double totalBytes = double.Parse(e.TotalBytesToReceive.ToString());
+            double bytesIn = e.BytesReceived;
+            double totalBytes = e.TotalBytesToReceive;
             double percentage = totalBytes > 0 ? bytesIn / totalBytes * 100 : 0;
-            adikapta = string.Format("İndirilen : %{0} - {1} / {2}", int.Parse(Math.Truncate(percentage).ToString()),SizeSuffix((e.BytesReceived),1),SizeSuffix(e.TotalBytesToReceive, 1));
-            ChanceProgressLabel(adikapta);
-            ChanceProgressbarValue(int.Parse(Math.Truncate(percentage).ToString()));
+            ChangeProgressLabel(string.Format("İndirilen : %{0} - {1} / {2}", (int)percentage,SizeSuffix(e.BytesReceived,1),SizeSuffix(e.TotalBytesToReceive, 1)));
+            ChangeProgressbarValue((int)percentage);
         }
 
 
@@ -246,7 +244,7 @@ namespace Updater
 
             if(e.Error == null && File.ReadAllBytes(downloadFilePath).Length > 1)
             {
-                ChanceProgressLabel("Çalışan uygulamalar kontrol ediliyor..");
+                ChangeProgressLabel("Çalışan uygulamalar kontrol ediliyor..");
                 Process[] runningApplications = Process.GetProcesses();
                 var ExtractorProcesses = runningApplications.Where(t => t.ProcessName == "Updater.Update").ToList();
                 if (ExtractorProcesses.Count > 0)
@@ -278,7 +276,7 @@ namespace Updater
                         }
                     }
                 }
-                ChanceProgressLabel("Güncelleme dosyası çalıştırılıyor..");
+                ChangeProgressLabel("Güncelleme dosyası çalıştırılıyor..");
                 Process.Start(startInfo);
                 Environment.Exit(0);
 
@@ -340,7 +338,7 @@ namespace Updater
                 client.Encoding = System.Text.Encoding.UTF8;
                 fileGuidName = Guid.NewGuid().ToString();
                 downloadFilePath = AppDomain.CurrentDomain.BaseDirectory + fileGuidName + ".zip";
-                ChanceProgressLabel("Güncelleme Kontrol Ediliyor.. Bekleyiniz..");
+                ChangeProgressLabel("Güncelleme Kontrol Ediliyor.. Bekleyiniz..");
                 client.DownloadProgressChanged += new DownloadProgressChangedEventHandler(Module_DownloadProgressChanged);
                 client.DownloadFileCompleted += new AsyncCompletedEventHandler(Module_DownloadFileCompleted);
                 client.DownloadFileAsync(new Uri(dosyaYolu), downloadFilePath);
@@ -358,7 +356,7 @@ namespace Updater
 
         private void ModulBaslat(int ThreadSleep, string _modul)
         {
-            string adikapta = "";
+            string islemAdimi = "";
             ProcessStartInfo startInfo = new ProcessStartInfo();
             try
             {
@@ -399,20 +397,20 @@ namespace Updater
                 {
                     var isRunning = false;
                     Process[] runningApplications = Process.GetProcesses();
-                    adikapta = "çalışan sınıf servis varsa kapatılıyor";
+                    islemAdimi = "çalışan sınıf servis varsa kapatılıyor";
                     if (runningApplications.Where(t => t.ProcessName.Contains("SinifServ")).Any())
                     {
                         isRunning = true;
-                        adikapta = "Service is running";
+                        islemAdimi = "Service is running";
                     }
                     if (!isRunning)
                     {
-                        adikapta = "Sinif servis çalıştırılıyor";
+                        islemAdimi = "Sinif servis çalıştırılıyor";
                         ProcessStartInfo startInfo2 = new ProcessStartInfo();
                         startInfo2.CreateNoWindow = false;
                         startInfo2.UseShellExecute = false;
                         startInfo2.FileName = AppDomain.CurrentDomain.BaseDirectory + "SinifService.exe";
-                        adikapta = "Servis is starting Error !";
+                        islemAdimi = "Servis is starting Error !";
                         Process.Start(startInfo2);
                     }
                 }
@@ -420,20 +418,20 @@ namespace Updater
                 {
                     var isRunning = false;
                     Process[] runningApplications = Process.GetProcesses();
-                    adikapta = "çalışan sınıf servis varsa kapatılıyor";
+                    islemAdimi = "çalışan sınıf servis varsa kapatılıyor";
                     if (runningApplications.Where(t => t.ProcessName.Contains("ClassroomWinAppService")).Any())
                     {
                         isRunning = true;
-                        adikapta = "Service is running";
+                        islemAdimi = "Service is running";
                     }
                     if (!isRunning)
                     {
-                        adikapta = "Sinif servis çalıştırılıyor";
+                        islemAdimi = "Sinif servis çalıştırılıyor";
                         ProcessStartInfo startInfo2 = new ProcessStartInfo();
                         startInfo2.CreateNoWindow = false;
                         startInfo2.UseShellExecute = false;
                         startInfo2.FileName = AppDomain.CurrentDomain.BaseDirectory + "ClassroomWinAppService.exe";
-                        adikapta = "Servis is starting Error !";
+                        islemAdimi = "Servis is starting Error !";
                         Process.Start(startInfo2);
                     }
                 }
@@ -445,7 +443,7 @@ namespace Updater
             }
             catch (Exception exc)
             {
-                MessageBox.Show("-> " + adikapta + "\r\nProgram silinmiş veya yeri değiştirilmiş olabilir \r\n " + startInfo.FileName + "\r\n" + exc.Message, "Solveren Uyarı !", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("-> " + islemAdimi + "\r\nProgram silinmiş veya yeri değiştirilmiş olabilir \r\n " + startInfo.FileName + "\r\n" + exc.Message, "Solveren Uyarı !", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Application.Exit();
             }          
         }
@@ -569,12 +567,12 @@ namespace Updater
         }
         private void Module_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
-            double bytesIn = double.Parse(e.BytesReceived.ToString());
-            double totalBytes = double.Parse(e.TotalBytesToReceive.ToString());
+            double bytesIn = e.BytesReceived;
+            double totalBytes = e.TotalBytesToReceive;
             double percentage = totalBytes > 0 ? bytesIn / totalBytes * 100 : 0;
 
-            ChanceProgressLabel(string.Format("İndirilen : %{0} - {1} / {2}", int.Parse(Math.Truncate(percentage).ToString()),SizeSuffix(e.BytesReceived, 1),SizeSuffix(e.TotalBytesToReceive,1)));
-            ChanceProgressbarValue(int.Parse(Math.Truncate(percentage).ToString()));
+            ChangeProgressLabel(string.Format("İndirilen : %{0} - {1} / {2}", (int)percentage,SizeSuffix(e.BytesReceived, 1),SizeSuffix(e.TotalBytesToReceive,1)));
+            ChangeProgressbarValue((int)percentage);
         }
 
         [Obsolete]
@@ -591,7 +589,7 @@ namespace Updater
                 }));
 
                 #endregion
-                ChanceProgressLabel("Dosya çıkartılıyor..");
+                ChangeProgressLabel("Dosya çıkartılıyor..");
 
                 using (System.IO.FileStream fs = System.IO.File.OpenRead(downloadFilePath))
                 {
@@ -614,7 +612,7 @@ namespace Updater
                     }
                     catch (Exception exc)
                     {
-                        ChanceProgressLabel(exc.Message);
+                        ChangeProgressLabel(exc.Message);
                         indirmeIslemiBitti = true;
                         return;
                     }
@@ -625,7 +623,7 @@ namespace Updater
             }
             else
             {
-                ChanceProgressLabel("Uygulamanız güncel");
+                ChangeProgressLabel("Uygulamanız güncel");
                 if (File.Exists(downloadFilePath))
                 {
                     File.Delete(downloadFilePath);
@@ -636,7 +634,7 @@ namespace Updater
                     progressBar1.Visible = false;
                 }));
                 string _modulIsmi = _iniislem.oku("ClientSettings", "ModulAdi");
-                ChanceProgressLabel("Uygulamanız güncel, Uygulama başlatılıyor.." + _modulIsmi);
+                ChangeProgressLabel("Uygulamanız güncel, Uygulama başlatılıyor.." + _modulIsmi);
 
                 Thread.Sleep(500);
                 indirmeIslemiBitti = true;
@@ -645,7 +643,7 @@ namespace Updater
 
 
 
-        void ChanceProgressbarValue(int progresValue)
+        void ChangeProgressbarValue(int progresValue)
         {
 
             if (this.InvokeRequired)
@@ -670,7 +668,7 @@ namespace Updater
             progressBar1.Value = progresValue;
             Application.DoEvents();
         }
-        void ChanceProgressLabel(string value)
+        void ChangeProgressLabel(string value)
         {
             
             if (lblGuncelleniyor.InvokeRequired)
